@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
+using LinkArtifact.Common;
+using LinkArtifact.Model;
 
 namespace LinkArtifactSocket
 {
@@ -28,7 +30,7 @@ namespace LinkArtifactSocket
                 // in plain text beside them.
                 string postdate = string.Format("time={0}&page={1}&token={2}&webid={3}", time, EncryptData.En("1", time), EncryptData.En(AppConfig.Token, time), EncryptData.En(WebID.ToString(), time));
                 NewC.POST_SITE_DATA_Cookie(AppConfig.Web_GetListUrl, AppConfig.Web_GetListUrl, "", "", false, false, new CookieContainer(), postdate, false, out html);
-                Dictionary<string, object> dt = JsonToDictionary.ToDictionary(html);
+                Dictionary<string, object> dt = new JsonToDictionary().ToDictionary(html);
                 // Only the first entry of "list" is used; an empty list throws here and leaves
                 // every field at its default.
                 Dictionary<string, object> dics = ((List<Dictionary<string, object>>)dt["list"])[0];

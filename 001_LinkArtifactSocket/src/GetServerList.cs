@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using LinkArtifact.Common;
 
 namespace LinkArtifactSocket
 {
@@ -17,7 +18,7 @@ namespace LinkArtifactSocket
             {
                 string html;
                 NewC.POST_SITE_DATA_Cookie(AppConfig.GetServerList, AppConfig.GetServerList, "", "", false, false, new System.Net.CookieContainer(), "", true, out html);
-                Dictionary<string, object> dt = JsonToDictionary.ToDictionary(html);
+                Dictionary<string, object> dt = new JsonToDictionary().ToDictionary(html);
                 List<Dictionary<string, object>> dics = (List<Dictionary<string, object>>)dt["list"];
                 foreach (Dictionary<string, object> dic in dics)
                 {

@@ -98,7 +98,7 @@ namespace LinkArtifact.Dal
                 dt.Columns.Add(lv.Columns[i].Text.Trim(), typeof(string));
             }
 
-            for (int i = 0;i < lv.Items.Count - 1;i++ )
+            for (int i = 0;i < lv.Items.Count;i++ )
             {
                 DataRow dr = dt.NewRow();
                 for (int di = 0;di < lv.Columns.Count - 1;di ++)

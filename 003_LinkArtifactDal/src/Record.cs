@@ -16,6 +16,7 @@ using System.Diagnostics;
 using LinkArtifact.Common;
 using LinkArtifact.Model;
 using LinkArtifact.Dal.API;
+using LinkArtifact.Dal.Write;
 using System.Net;
 using System.Text.RegularExpressions;
 using System.Security.Cryptography;

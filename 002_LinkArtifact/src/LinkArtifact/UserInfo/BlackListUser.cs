@@ -457,9 +457,9 @@ namespace LinkArtifact.UserInfo
 				groupBox1.Controls.Add(Pan_Two);
 				int xx = 0;
 				int yy = -5;
-				// cc starts at 1, so the first control in PageList is placed and wired by case 1.
-				// Later entries match no case.
-				int cc = 1;
+				// Case 0 clears the panel and places the totals label; case 1 places and wires the
+				// pager panel. Later entries match no case.
+				int cc = 0;
 				foreach (Control page in PageList)
 				{
 					switch (cc)

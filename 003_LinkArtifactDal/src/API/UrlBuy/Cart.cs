@@ -16,9 +16,9 @@ namespace LinkArtifact.Dal.API.UrlBuy
     public static class Cart
     {
         /// <returns></returns>
-        public static List<Web> Get()
+        public static List<Model.UrlBuy.Buy.Web> Get()
         {
-            List<Web> List = new List<Web>();
+            List<Model.UrlBuy.Buy.Web> List = new List<Model.UrlBuy.Buy.Web>();
             // Each call computes its own timestamp and uses that one value both for the time field
             // and for every EncryptData.En call, so no state is shared between requests.
             int time = NewC.ConvertDateTimeInt(DateTime.Now.AddMinutes(5));//时间戳
@@ -40,7 +40,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
             // list.
             foreach (Dictionary<string, object> row in (List<Dictionary<string, object>>)JsonData["List"])
             {
-                Web model = new Web();
+                Model.UrlBuy.Buy.Web model = new Model.UrlBuy.Buy.Web();
                 model.Title = row["Title"].ToString();
                 model.Url = row["Url"].ToString();
                 model.WebID = Convert.ToInt32(row["WebID"]);

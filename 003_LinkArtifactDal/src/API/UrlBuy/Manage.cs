@@ -69,9 +69,9 @@ namespace LinkArtifact.Dal.API.UrlBuy
         /// Url is sent under the Listid field name, not as a url field. Type both travels with the
         /// request and decides which optional columns each row must have.
         /// </summary>
-        public static List<Web> GetManageList(string Url, int Page,int Type,out List<Control> PageList,out int MaxCount)
+        public static List<Model.UrlBuy.Buy.Web> GetManageList(string Url, int Page,int Type,out List<Control> PageList,out int MaxCount)
         {
-            List<Web> List = new List<Web>();
+            List<Model.UrlBuy.Buy.Web> List = new List<Model.UrlBuy.Buy.Web>();
             int time = NewC.ConvertDateTimeInt(DateTime.Now.AddMinutes(5));//时间戳
             string urlParam = string.Format("time={0}&token={1}&Page={2}&Listid={3}&Type={4}"
                 , time, EncryptData.En(AppConfig.Token, time)
@@ -100,7 +100,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
             }
             foreach (Dictionary<string, object> row in (List<Dictionary<string, object>>)JsonData["List"])
             {
-                Web model = new Web();
+                Model.UrlBuy.Buy.Web model = new Model.UrlBuy.Buy.Web();
                 model.WebID = Convert.ToInt32(row["WebID"]);
                 model.ListID = Convert.ToInt32(row["ListID"]);
                 model.TKID = Convert.ToInt32(row["TKID"]);
@@ -141,9 +141,9 @@ namespace LinkArtifact.Dal.API.UrlBuy
         /// 导出必须web列表
         /// </summary>
         /// <returns></returns>
-        public static List<Web> ExportOkList(string Url)
+        public static List<Model.UrlBuy.Buy.Web> ExportOkList(string Url)
         {
-            List<Web> List = new List<Web>();
+            List<Model.UrlBuy.Buy.Web> List = new List<Model.UrlBuy.Buy.Web>();
             int time = NewC.ConvertDateTimeInt(DateTime.Now.AddMinutes(5));//时间戳
             // As in GetManageList, the Url argument is sent as Listid.
             string urlParam = string.Format("time={0}&token={1}&Listid={2}"
@@ -158,7 +158,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
             // no Count check and no paging, so List must be present in the reply.
             foreach (Dictionary<string, object> row in (List<Dictionary<string, object>>)JsonData["List"])
             {
-                Web model = new Web();
+                Model.UrlBuy.Buy.Web model = new Model.UrlBuy.Buy.Web();
                 model.WebID = Convert.ToInt32(row["WebID"]);
                 model.ListID = Convert.ToInt32(row["ListID"]);
                 model.TKID = Convert.ToInt32(row["TKID"]);

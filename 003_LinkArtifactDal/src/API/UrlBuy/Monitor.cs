@@ -16,7 +16,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
         public static ReturnData Go(int TK_ID, int IsRef)
         {
             int time = NewC.ConvertDateTimeInt(DateTime.Now.AddMinutes(5));//时间戳
-            string urlParam = string.Format("time={0}&token={1}"
+            string urlParam = string.Format("time={0}&token={1}&TK_ID={2}&IsRef={3}"
                     , time, EncryptData.En(AppConfig.Token, time),EncryptData.En(TK_ID.ToString(), time), EncryptData.En(IsRef.ToString(), time)
                     );
             string json = "";
