@@ -1,0 +1,39 @@
+// 测试公用：每个测试类启动一个新的替身（stubs/），载入 sample.json，客户端指向它。
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using LinkArtifact.Common;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class StubFixture : IDisposable
+{
+    public readonly string Host;
+    private readonly Process Stub;
+
+    public StubFixture()
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        Host = "http://127.0.0.1:" + port;
+        Stub = Process.Start(new ProcessStartInfo("mono", string.Format("LinkArtifact.Stub.exe sample.json {0}", port)) { WorkingDirectory = Application.StartupPath, UseShellExecute = false, RedirectStandardOutput = true });
+        Stub.StandardOutput.ReadLine();
+        AppConfig.Host = Host;
+        AppConfig.Token = "TOKEN";
+        // 外部网站经替身代理；子进程（LinkArtifactSocket.exe）同样
+        WebRequest.DefaultWebProxy = new WebProxy(Host);
+        Environment.SetEnvironmentVariable("http_proxy", Host);
+    }
+
+    public void Dispose()
+    {
+        try { Stub.Kill(); } catch { }
+    }
+}
