@@ -60,6 +60,7 @@ namespace LinkArtifact.Stub
             Db = (Dictionary<string, object>)ToTables(Json.DeserializeObject(File.ReadAllText(file, Encoding.UTF8)));
             RegisterPlatform();
             RegisterAccount();
+            RegisterLinks();
             RegisterUrlBuy();
             RegisterSites();
             HttpListener listener = new HttpListener();
