@@ -26,7 +26,7 @@ namespace LinkArtifact.Stub
             Api["Web/AddUrl"] = AddWeb;
             Api["Web/EditUrl"] = EditWeb;
             Api["Web/YanZ"] = r => CheckWeb(r, r.Int("ID")) ?? Reply(1, "验证通过");
-            // 列表与单个网站（webid）共用；客户端分页每页 19 条，计数键为 count
+            // 本人网站列表与单个网站（webid）共用；每页 19 条（GetList 带 all=1 亦同），计数键为 count
             Api["Web/GetListUrl"] = r =>
             {
                 var rows = T("Webs").Where(w => Owns(w, r) && (r["webid"] == "" || w["ID"].ToString() == r["webid"])).ToList();
