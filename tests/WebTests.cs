@@ -142,13 +142,13 @@ public class WebTests : IClassFixture<StubFixture>
     }
 
     [Fact]
-    public void IsF5IsTrueOnlyWhenAListedFileIsNewer()
+    public void IsF5IsTrueOnlyWhenAListedFileIsNewerAndServersAreListed()
     {
         // sample.json 列出 LinkArtifact.exe 1001，本地为 0.0.0.0
         Assert.True(IsF5.Go());
-        // 另起一个替身，列出的版本不比本地新
+        // 另起一个替身：列出的版本不比本地新，并列出一个检测服务器
         string data = Path.Combine(Application.StartupPath, "upfiles-old.json");
-        File.WriteAllText(data, "{\"Users\":[],\"UpFiles\":[{\"Name\":\"LinkArtifact.exe\",\"Ver\":0},{\"Name\":\"xunit.core.dll\",\"Ver\":293}]}");
+        File.WriteAllText(data, "{\"Users\":[],\"UpFiles\":[{\"Name\":\"LinkArtifact.exe\",\"Ver\":0},{\"Name\":\"xunit.core.dll\",\"Ver\":293}],\"Servers\":[{\"ID\":1,\"Url\":\"http://check.example.com/\"}]}");
         TcpListener free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
         int port = ((IPEndPoint)free.LocalEndpoint).Port;
@@ -159,6 +159,7 @@ public class WebTests : IClassFixture<StubFixture>
         try
         {
             Assert.False(IsF5.Go());
+            Assert.Equal(new[] { "http://check.example.com/" }, Web.GetServerList());
         }
         finally
         {
