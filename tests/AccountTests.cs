@@ -100,7 +100,7 @@ public class AccountTests : IClassFixture<StubFixture>
     [Fact]
     public void RegNeedsTheTelCodeAndTheUserIsThenKnown()
     {
-        Assert.Equal(0, Reg.SendRegCode(13800000000).Code);
+        Assert.Equal(0, Reg.SendRegCode(13800000001).Code);
         Assert.Equal(1, Reg.SendRegCode(13700000000).Code);
         string code = Sent("13700000000");
         Assert.Equal(0, Reg.Go("newbie", "pw123", "newbie@example.com", 30003, 13700000000, "000000").Code);
