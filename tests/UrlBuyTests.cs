@@ -45,7 +45,7 @@ public class UrlBuyTests : IClassFixture<StubFixture>
         Assert.Equal("0", task.Status);
         Assert.Equal(1, task.Number);
         Assert.Equal(1, task.ApplyNumber);
-        // 卖方接下买方选中的网站
+        // 卖方接下买方选中的网站（待接 -> 待上链）
         Assert.Equal(1, UB.Task.Pay(task.ID).Code);
         AsSeller(() => Assert.Equal(1, UB.Task.ApplyTask(task.ID, "1").Code));
         int max;
@@ -201,6 +201,7 @@ public class UrlBuyTests : IClassFixture<StubFixture>
     public void SellListRewritesFullRangesToNoBound()
     {
         List<Control> pager;
+        // 外链 100 即不限：示例二有 160 个外链
         Func<Web_GetShellListMode> all = () => new Web_GetShellListMode { Key = "", SortList = "", MinBR = 0, MaxBR = 10, MinBaiduRecord = 0, Outlink = 100, Page = 1 };
         Assert.Equal(new[] { 1, 2, 3 }, UB.Web.GetSellList(all(), out pager).Select(w => w.WebID).OrderBy(i => i));
         Web_GetShellListMode narrow = all();
