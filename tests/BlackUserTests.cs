@@ -13,13 +13,14 @@ public class BlackUserTests : IClassFixture<StubFixture>
     {
         List<Control> pager;
         Assert.Equal(1, BlackUser.Add(2).Code);
-        List<BlackInfo> list = BlackUser.Get(1, out pager);
+        // 样例中用户 1 已有 12 行（每页 10 行），新加的一行在第 2 页
+        List<BlackInfo> list = BlackUser.Get(2, out pager);
         BlackInfo row = list.Single(b => b.WebID == 2);
         Assert.Equal("示例二", row.WebName);
         Assert.Equal("http://www.example-two.com", row.WebUrl);
         Assert.Equal("控件面板", pager[1].Name);
         Assert.Equal(1, BlackUser.Del(2).Code);
-        Assert.DoesNotContain(BlackUser.Get(1, out pager), b => b.WebID == 2);
+        Assert.DoesNotContain(BlackUser.Get(2, out pager), b => b.WebID == 2);
         Assert.Equal(0, BlackUser.Del(2).Code);
     }
 }
