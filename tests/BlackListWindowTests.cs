@@ -27,6 +27,8 @@ public class BlackListWindowTests : IClassFixture<StubFixture>
                 Loaded(form, "共12条 第1/2页", 1, 100, 101, 102, 103, 104, 105, 106, 107, 108);
                 Assert.Equal(new[] { "1", "示例一", "http://www.example-one.com", "删除", "1" }, Texts(list.Items[0], 0, 1, 2, 4, 5));
                 Assert.Equal(new[] { "10", "黑名单108", "http://www.black-108.com" }, Texts(list.Items[9], 0, 1, 2));
+                // 分页面板在列表之下，不被盖住（窗口不随默认字体缩放）
+                Assert.True(list.Bottom <= Pager(form).Parent.Top, list.Bounds + " / " + Pager(form).Parent.Bounds);
 
                 Click(Pager(form).Controls["下一页"]);
                 Loaded(form, "共12条 第2/2页", 109, 110);
