@@ -13,13 +13,6 @@ using Xunit;
 
 public class DalTests : IClassFixture<StubFixture>
 {
-    private readonly StubFixture Stub;
-
-    public DalTests(StubFixture stub)
-    {
-        Stub = stub;
-    }
-
     [Fact]
     public void FormatLoginDataKeepsCodeAndMsgWithoutToken()
     {
@@ -124,13 +117,9 @@ public class DalTests : IClassFixture<StubFixture>
     {
         string dir = Path.Combine(Path.GetTempPath(), "la socket " + Guid.NewGuid().ToString("N"));
         string file = Path.Combine(dir, "Record 1");
-        // 子进程从自己的 .config 读 Host；回环地址不走 http_proxy，所以此处把 Host 指向本替身
-        string config = Path.Combine(Application.StartupPath, "LinkArtifactSocket.exe.config");
-        string saved = File.ReadAllText(config);
         Directory.CreateDirectory(dir);
         try
         {
-            File.WriteAllText(config, saved.Replace("http://127.0.0.1:18080", Stub.Host));
             File.WriteAllText(file, "Token[TOKEN],ID[1],Type[Record]", Encoding.UTF8);
             Process p = Process.Start(new ProcessStartInfo("mono", "LinkArtifactSocket.exe " + file.Replace(" ", "<SKG>")) { WorkingDirectory = Application.StartupPath, UseShellExecute = false });
             Assert.True(p.WaitForExit(60000));
@@ -140,7 +129,6 @@ public class DalTests : IClassFixture<StubFixture>
         }
         finally
         {
-            File.WriteAllText(config, saved);
             Directory.Delete(dir, true);
         }
     }

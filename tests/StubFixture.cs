@@ -15,6 +15,9 @@ public class StubFixture : IDisposable
 {
     public readonly string Host;
     private readonly Process Stub;
+    // 子进程 LinkArtifactSocket.exe 从自己的 .config 读 Host，回环地址又不走 http_proxy：测试期间指向本替身
+    private readonly string SocketConfig = Path.Combine(Application.StartupPath, "LinkArtifactSocket.exe.config");
+    private readonly string SavedConfig;
 
     public StubFixture()
     {
@@ -30,10 +33,13 @@ public class StubFixture : IDisposable
         // 外部网站经替身代理；子进程（LinkArtifactSocket.exe）同样
         WebRequest.DefaultWebProxy = new WebProxy(Host);
         Environment.SetEnvironmentVariable("http_proxy", Host);
+        SavedConfig = File.ReadAllText(SocketConfig);
+        File.WriteAllText(SocketConfig, SavedConfig.Replace("http://127.0.0.1:18080", Host));
     }
 
     public void Dispose()
     {
+        File.WriteAllText(SocketConfig, SavedConfig);
         try { Stub.Kill(); } catch { }
     }
 }

@@ -30,8 +30,8 @@ namespace LinkArtifact.Common
             int x = 0;
             x = Add(Pan, new Label(), "首页", "首页", x, 26, 0, Page > 1);
             x = Add(Pan, new Label(), "上一页", "上一页", x, 36, 0, Page > 1);
-            // 当前页前后各两页
-            for (int i = Math.Max(1, Page - 2); i <= Math.Min(MaxPage, Page + 2); i++)
+            // 当前页与前后各一页，页码框在窗口可见的约 208 像素之内
+            for (int i = Math.Max(1, Page - 1); i <= Math.Min(MaxPage, Page + 1); i++)
             {
                 CommandButton Number = new CommandButton();
                 Number.ForeColor = i == Page ? Color.Red : Color.FromArgb(34, 142, 227);
