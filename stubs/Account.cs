@@ -51,20 +51,20 @@ namespace LinkArtifact.Stub
                 return Reply(1, "资料修改成功");
             };
             // 找回密码：验证码发到用户名对应的邮箱或电话
-            OpenApi["SendMailCode"] = Opened(r => SendUserCode(r, "Mail"));
-            OpenApi["SendTelCode"] = Opened(r => SendUserCode(r, "Tel"));
-            OpenApi["SetNewPassWordForMail"] = Opened(r => ResetPassWord(r, "Mail"));
-            OpenApi["SetNewPassWordForTel"] = Opened(r => ResetPassWord(r, "Tel"));
+            OpenApi["SendMailCode"] = r => SendUserCode(r, "Mail");
+            OpenApi["SendTelCode"] = r => SendUserCode(r, "Tel");
+            OpenApi["SetNewPassWordForMail"] = r => ResetPassWord(r, "Mail");
+            OpenApi["SetNewPassWordForTel"] = r => ResetPassWord(r, "Tel");
             // 注册：验证码发到手机，注册时核对
-            OpenApi["SendRegCode"] = Opened(r =>
+            OpenApi["SendRegCode"] = r =>
             {
                 if (r["Tel"] == "" || Find("Users", "Tel", r["Tel"]) != null)
                 {
                     return Reply(0, "该手机号已注册");
                 }
                 return SendCode(r["Tel"]);
-            });
-            OpenApi["Reg"] = Opened(r =>
+            };
+            OpenApi["Reg"] = r =>
             {
                 if (r["UserName"] == "" || Find("Users", "UserName", r["UserName"]) != null)
                 {
@@ -76,7 +76,7 @@ namespace LinkArtifact.Stub
                 }
                 T("Users").Add(new Dictionary<string, object> { { "ID", NewID(T("Users")) }, { "UserName", r["UserName"] }, { "Token", Guid.NewGuid().ToString("N") }, { "PassWord", MD5(r["PassWord"] + r["UserName"]) }, { "Mail", r["Mail"] }, { "Tel", r["Tel"] }, { "QQ", r["QQ"] }, { "Level", 0 }, { "Status", 1 }, { "RegTime", Now() } });
                 return Reply(1, "注册成功");
-            });
+            };
 
             // 推广（TJ）：Users.TJUserID 为推荐人；提成记录在 TJLog（Status 0 冻结，1 已结算）；提现在 Withdrawal
             Api["TJ/GetTJInfo"] = r =>
@@ -218,7 +218,7 @@ namespace LinkArtifact.Stub
             };
 
             // 360 热度：Number 为 -10086 时查询已存的数值（超过 7 天的 Time 为 1，要客户端重取），否则存下提交的数值
-            OpenApi["Tools/A360Index"] = Opened(r =>
+            OpenApi["Tools/A360Index"] = r =>
             {
                 var row = Find("A360Index", "Key", r["Key"]);
                 if (r.Int("Number") == -10086)
@@ -233,7 +233,7 @@ namespace LinkArtifact.Stub
                 row["Number"] = r.Int("Number");
                 row["Time"] = Now();
                 return Reply(1, "保存成功", "Number", row["Number"]);
-            });
+            };
 
             // 查验者：YunF5 为待领取的网站（IsOK 0），Token 为网站所属用户的令牌
             OpenApi["Yun/F5Info"] = r =>
@@ -246,25 +246,6 @@ namespace LinkArtifact.Stub
                 var rows = T("YunF5").Where(x => x["WebID"].ToString() == r["webid"] && Convert.ToInt32(x["IsOK"]) == 0).ToList();
                 rows.ForEach(x => x["IsOK"] = 1);
                 return rows.Count > 0 ? Reply(1, "已领取") : Reply(0, "没有该网站的任务");
-            };
-        }
-
-        /// <summary>
-        /// 不带令牌的接口：核对时间并还原各字段，与 Server.Platform 对带令牌接口所做的相同
-        /// </summary>
-        static Handler Opened(Handler Handler)
-        {
-            return r =>
-            {
-                if (!int.TryParse(r["time"], out r.Time) || r.Time < Now())
-                {
-                    return Reply(-1, "请求已过期");
-                }
-                foreach (string key in r.Fields.Keys.Where(k => !k.Equals("time", StringComparison.OrdinalIgnoreCase)).ToList())
-                {
-                    r.Fields[key] = De(r.Fields[key], r.Time);
-                }
-                return Handler(r);
             };
         }
 

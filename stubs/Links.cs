@@ -29,10 +29,10 @@ namespace LinkArtifact.Stub
                 return Reply(1, "删除成功");
             };
             Api["Apply/PassOrNoPass"] = PassOrNoPass;
-            // 不带令牌：字段仍按 time 加密
+            // 不带令牌
             OpenApi["GetApplyList"] = r =>
             {
-                int user = Num(De(r["userid"], r.Int("time"))), web = Num(De(r["webid"], r.Int("time")));
+                int user = r.Int("userid"), web = r.Int("webid");
                 var list = T("Apply").Where(x => Num(x["Status"]) == 0 && (Num(x["UserID"]) == user && Num(x["WebID"]) == web || Num(x["ToUserID"]) == user && Num(x["ToWebID"]) == web))
                     .Select(x => Find("Webs", "ID", Num(x["WebID"]) == web ? x["ToWebID"] : x["WebID"])).Where(w => w != null)
                     .Select(w => new Dictionary<string, object> { { "ID", w["ID"] }, { "NAME", w["Name"] }, { "URL", w["Url"] } }).ToList();

@@ -123,6 +123,19 @@ namespace LinkArtifact.Stub
                     r.Fields[key] = q[key];
                 }
             }
+            // 带 time 的请求：过期即拒绝，其余字段按 time 还原
+            bool timed = int.TryParse(r["time"], out r.Time);
+            if (timed && r.Time < Now())
+            {
+                return Reply(-1, "请求已过期");
+            }
+            foreach (string key in r.Fields.Keys.ToList())
+            {
+                if (timed && !key.Equals("time", StringComparison.OrdinalIgnoreCase))
+                {
+                    r.Fields[key] = De(r.Fields[key], r.Time);
+                }
+            }
             if (OpenApi.TryGetValue(name, out handler))
             {
                 return handler(r);
@@ -131,16 +144,9 @@ namespace LinkArtifact.Stub
             {
                 return Reply(0, "接口不存在");
             }
-            if (!int.TryParse(r["time"], out r.Time) || r.Time < Now())
+            if (!timed)
             {
                 return Reply(-1, "请求已过期");
-            }
-            foreach (string key in r.Fields.Keys.ToList())
-            {
-                if (!key.Equals("time", StringComparison.OrdinalIgnoreCase))
-                {
-                    r.Fields[key] = De(r.Fields[key], r.Time);
-                }
             }
             r.User = T("Users").FirstOrDefault(u => r["token"] != "" && u["Token"].ToString() == r["token"]);
             if (r.User == null)

@@ -364,8 +364,7 @@ namespace LinkArtifact.Stub
             // 按网址查网站所属用户名：不带令牌，回复为纯文本（没有时为空）
             OpenApi["BuyUrl/GetUserNameForUrl"] = r =>
             {
-                int time;
-                string url = int.TryParse(r["time"], out time) ? UbUrl(De(r["url"], time)) : "";
+                string url = r["url"] == "" ? "" : UbUrl(r["url"]);
                 var w = T("UrlBuyWebs").Concat(T("Webs")).FirstOrDefault(x => url != "" && UbUrl(x["Url"].ToString()) == url);
                 var u = w == null ? null : Find("Users", "ID", w["UserID"]);
                 return u == null ? "" : u["UserName"].ToString();
