@@ -68,11 +68,7 @@ public class KeyInfoTests : IClassFixture<StubFixture>
     public void A360IndexKeepsTheStoredFigureWhenNoFreshOneCanBeHad()
     {
         // 外部网站不可达（代理指向关闭的端口），平台地址直连替身
-        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        int port = ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
-        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port, true);
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + StubFixture.FreePort(), true);
         try
         {
             Assert.Equal(321, Key.Get360Index("示例关键字"));

@@ -19,14 +19,16 @@ public class StubFixture : IDisposable
     private readonly string SocketConfig = Path.Combine(Application.StartupPath, "LinkArtifactSocket.exe.config");
     private readonly string SavedConfig;
 
-    public StubFixture()
+    public StubFixture() : this("sample.json")
     {
-        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        int port = ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
+    }
+
+    /// <summary>以 bin/ 下的数据文件 Data 启动替身</summary>
+    public StubFixture(string Data)
+    {
+        int port = FreePort();
         Host = "http://127.0.0.1:" + port;
-        Stub = Process.Start(new ProcessStartInfo("mono", string.Format("LinkArtifact.Stub.exe sample.json {0}", port)) { WorkingDirectory = Application.StartupPath, UseShellExecute = false, RedirectStandardOutput = true });
+        Stub = Process.Start(new ProcessStartInfo("mono", string.Format("LinkArtifact.Stub.exe {0} {1}", Data, port)) { WorkingDirectory = Application.StartupPath, UseShellExecute = false, RedirectStandardOutput = true });
         Stub.StandardOutput.ReadLine();
         AppConfig.Host = Host;
         AppConfig.Token = "TOKEN";
@@ -35,6 +37,15 @@ public class StubFixture : IDisposable
         Environment.SetEnvironmentVariable("http_proxy", Host);
         SavedConfig = File.ReadAllText(SocketConfig);
         File.WriteAllText(SocketConfig, SavedConfig.Replace("http://127.0.0.1:18080", Host));
+    }
+
+    public static int FreePort()
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        return port;
     }
 
     public void Dispose()

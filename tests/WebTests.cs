@@ -149,13 +149,7 @@ public class WebTests : IClassFixture<StubFixture>
         // 另起一个替身：列出的版本不比本地新，并列出一个检测服务器
         string data = Path.Combine(Application.StartupPath, "upfiles-old.json");
         File.WriteAllText(data, "{\"Users\":[],\"UpFiles\":[{\"Name\":\"LinkArtifact.exe\",\"Ver\":0},{\"Name\":\"xunit.core.dll\",\"Ver\":293}],\"Servers\":[{\"ID\":1,\"Url\":\"http://check.example.com/\"}]}");
-        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        int port = ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
-        Process old = Process.Start(new ProcessStartInfo("mono", "LinkArtifact.Stub.exe upfiles-old.json " + port) { WorkingDirectory = Application.StartupPath, UseShellExecute = false, RedirectStandardOutput = true });
-        old.StandardOutput.ReadLine();
-        AppConfig.Host = "http://127.0.0.1:" + port;
+        StubFixture old = new StubFixture("upfiles-old.json");
         try
         {
             Assert.False(IsF5.Go());
@@ -163,8 +157,9 @@ public class WebTests : IClassFixture<StubFixture>
         }
         finally
         {
+            old.Dispose();
             AppConfig.Host = Stub.Host;
-            old.Kill();
+            WebRequest.DefaultWebProxy = new WebProxy(Stub.Host);
             File.Delete(data);
         }
     }
