@@ -24,7 +24,7 @@ public class StubFixture : IDisposable
     }
 
     /// <summary>以 bin/ 下的数据文件 Data 启动替身</summary>
-    public StubFixture(string Data)
+    internal StubFixture(string Data)
     {
         int port = FreePort();
         Host = "http://127.0.0.1:" + port;
