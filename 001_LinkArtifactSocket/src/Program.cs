@@ -17,6 +17,12 @@ namespace LinkArtifactSocket
         static void Main(string[] args)
         {
             string FileName = string.Join(" ", args).Replace("<SKG>", " ");
+            // Mono 拆分参数时吃掉反斜杠：Record.Go 的 启动目录\Temp\Record_x 到此成了 启动目录TempRecord_x，补回目录分隔
+            int i = FileName.LastIndexOf("TempRecord_");
+            if (!File.Exists(FileName) && i > 0)
+            {
+                FileName = Path.Combine(FileName.Substring(0, i), "Temp", FileName.Substring(i + 4));
+            }
             string Request = File.ReadAllText(FileName, Encoding.UTF8);
             AppConfig.Token = NewC.GetString(Request, "Token");
             string Code = "-100";
