@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
 using System.Text;
 using System.Web;
 
@@ -84,10 +83,10 @@ namespace LinkArtifact.Stub
                     if (Http.Url.AbsolutePath.StartsWith("/siteall/"))
                     {
                         string domain = Http.Url.AbsolutePath.Substring("/siteall/".Length).Trim('/');
-                        return string.Format("<html><head><script>var key_host = '{0}';\nvar opts = {{rn:'{1}',domain:'{2}'}};</script></head><body></body></html>", Md5(domain), Now(), domain);
+                        return string.Format("<html><head><script>var key_host = '{0}';\nvar opts = {{rn:'{1}',domain:'{2}'}};</script></head><body></body></html>", MD5(domain), Now(), domain);
                     }
                     site = SiteOf(q["domain"] ?? "");
-                    return site == null || q["cc"] != Md5(q["domain"]) ? new Dictionary<string, object> { { "code", -1 }, { "msg", "校验失败" } }
+                    return site == null || q["cc"] != MD5(q["domain"]) ? new Dictionary<string, object> { { "code", -1 }, { "msg", "校验失败" } }
                         : new Dictionary<string, object> { { "baidu", Count(site["BaiDuRecord"]) }, { "google", Count(site["GoogleRecord"]) }, { "so", Count(site["A360Record"]) } };
                 case "seo.chinaz.com":
                     site = SiteOf(Http.Url.AbsolutePath.Trim('/').Split('&')[0]);
@@ -225,14 +224,6 @@ namespace LinkArtifact.Stub
         static string Count(object Number)
         {
             return Convert.ToInt64(Number).ToString("#,0");
-        }
-
-        static string Md5(string Text)
-        {
-            using (MD5 md5 = MD5.Create())
-            {
-                return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(Text ?? "")).Select(b => b.ToString("x2")));
-            }
         }
     }
 }
