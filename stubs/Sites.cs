@@ -177,7 +177,7 @@ namespace LinkArtifact.Stub
             var site = SiteOf(q.StartsWith("site:") ? q.Substring(5) : q);
             if (site != null)
             {
-                return Results("<span class=\"nums\">找到相关结果约" + Count(site["A360Record"]) + "个</span><ul class=\"result\">", ((List<object>)site["Pages"]).Take(Size).Select((u, i) => block(i + 1, u.ToString())));
+                return Results("<span class=\"nums\">找到相关结果约" + Count(site["A360Record"]) + "个</span>", ((List<object>)site["Pages"]).Take(Size).Select((u, i) => block(i + 1, u.ToString())));
             }
             return Engine(Q, "A360", Size, block);
         }
