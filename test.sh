@@ -8,7 +8,7 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null; then
 fi
 dotnet build LinkArtifact.slnx -nologo -v q || exit 1
 cd bin
-export MONO_IOMAP=all
+export MONO_IOMAP=all MONO_PATH="$PWD"
 xvfb-run -a mono xunit.console.exe tests.dll -parallel none > ../test-output.txt 2>&1
 rc=$?
 cat ../test-output.txt

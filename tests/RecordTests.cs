@@ -12,12 +12,6 @@ using Record = LinkArtifact.Dal.Record;
 // Record.Go：助手程序回答 Code[-100]（没有检测服务器），客户端自行检测网站并上传
 public class RecordTests : IClassFixture<StubFixture>
 {
-    public RecordTests()
-    {
-        // Go 以 "启动目录\LinkArtifactSocket.exe" 启动助手；Mono 由这个路径算不出程序目录，依赖须经 MONO_PATH 找到
-        Environment.SetEnvironmentVariable("MONO_PATH", Application.StartupPath);
-    }
-
     [Fact]
     public void GoChecksTheSiteRecordsUploadsAndIsRefusedWithin30Minutes()
     {

@@ -35,6 +35,8 @@ public class StubFixture : IDisposable
         // 外部网站经替身代理；子进程（LinkArtifactSocket.exe）同样
         WebRequest.DefaultWebProxy = new WebProxy(Host);
         Environment.SetEnvironmentVariable("http_proxy", Host);
+        // Record.Go 以 "启动目录\LinkArtifactSocket.exe" 启动助手；Mono 由这个路径算不出程序目录，依赖须经 MONO_PATH 找到
+        Environment.SetEnvironmentVariable("MONO_PATH", Application.StartupPath);
         SavedConfig = File.ReadAllText(SocketConfig);
         File.WriteAllText(SocketConfig, SavedConfig.Replace("http://127.0.0.1:18080", Host));
     }
