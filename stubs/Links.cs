@@ -72,18 +72,6 @@ namespace LinkArtifact.Stub
             OpenApi["GetVipPrice/Get"] = r => Reply(1, "OK", "List", T("VipPrice"));
         }
 
-        static int Num(object Value)
-        {
-            int v;
-            return Value != null && int.TryParse(Value.ToString(), out v) ? v : 0;
-        }
-
-        /// <summary>行中的数字，没有该键为 0</summary>
-        static int Num(Dictionary<string, object> Row, string Key)
-        {
-            return Row != null && Row.ContainsKey(Key) ? Num(Row[Key]) : 0;
-        }
-
         static object AddApply(Request r, int Sort)
         {
             var web = Find("Webs", "ID", r.Int("webid"));

@@ -193,6 +193,18 @@ namespace LinkArtifact.Stub
             return (List<Dictionary<string, object>>)t;
         }
 
+        public static int Num(object Value)
+        {
+            int v;
+            return Value != null && int.TryParse(Value.ToString(), out v) ? v : 0;
+        }
+
+        /// <summary>行中的数字，没有该键为 0</summary>
+        public static int Num(Dictionary<string, object> Row, string Key)
+        {
+            return Row != null && Row.ContainsKey(Key) ? Num(Row[Key]) : 0;
+        }
+
         public static int NewID(List<Dictionary<string, object>> Table)
         {
             return Table.Count == 0 ? 1 : Table.Max(x => Convert.ToInt32(x["ID"])) + 1;

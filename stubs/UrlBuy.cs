@@ -33,7 +33,7 @@ namespace LinkArtifact.Stub
                 foreach (int id in UbIDs(r["WebList"]))
                 {
                     var w = Find("UrlBuyWebs", "ID", id);
-                    if (w != null && !Owns(w, r) && !T("UrlBuyCart").Any(x => Owns(x, r) && UbI(x, "WebID") == id))
+                    if (w != null && !Owns(w, r) && !T("UrlBuyCart").Any(x => Owns(x, r) && Num(x, "WebID") == id))
                     {
                         T("UrlBuyCart").Add(new Dictionary<string, object> { { "ID", NewID(T("UrlBuyCart")) }, { "UserID", r.User["ID"] }, { "WebID", id }, { "Time", Now() } });
                         n++;
@@ -44,24 +44,24 @@ namespace LinkArtifact.Stub
             Api["UrlBuy/Cart/Del"] = r =>
             {
                 var ids = UbIDs(r["WebList"]);
-                int n = T("UrlBuyCart").RemoveAll(x => Owns(x, r) && ids.Contains(UbI(x, "WebID")));
+                int n = T("UrlBuyCart").RemoveAll(x => Owns(x, r) && ids.Contains(Num(x, "WebID")));
                 return n > 0 ? Reply(1, "已删除" + n + "个网站") : Reply(0, "购物车中没有这些网站");
             };
             // 把购物车中的网站做成一个任务，每个网站一条待接的投放
             Api["UrlBuy/Cart/PutIn"] = r =>
             {
                 var ids = UbIDs(r["WebList"]);
-                var webs = T("UrlBuyCart").Where(x => Owns(x, r) && ids.Contains(UbI(x, "WebID"))).Select(x => Find("UrlBuyWebs", "ID", x["WebID"])).Where(w => w != null).ToList();
+                var webs = T("UrlBuyCart").Where(x => Owns(x, r) && ids.Contains(Num(x, "WebID"))).Select(x => Find("UrlBuyWebs", "ID", x["WebID"])).Where(w => w != null).ToList();
                 if (webs.Count == 0 || r.Int("month") <= 0 || r["url"] == "")
                 {
                     return Reply(0, "请选择购物车中的网站并填写网址与月数");
                 }
-                var task = UbNewTask(r, "", "", r["url"], r["key"], "", webs.Sum(w => UbI(w, "Price")) / webs.Count, r.Int("month"), webs.Count);
+                var task = UbNewTask(r, "", "", r["url"], r["key"], "", webs.Sum(w => Num(w, "Price")) / webs.Count, r.Int("month"), webs.Count);
                 foreach (var w in webs)
                 {
-                    UbNewLink(task, w, UbI(w, "Price"), 5);
+                    UbNewLink(task, w, Num(w, "Price"), 5);
                 }
-                T("UrlBuyCart").RemoveAll(x => Owns(x, r) && ids.Contains(UbI(x, "WebID")));
+                T("UrlBuyCart").RemoveAll(x => Owns(x, r) && ids.Contains(Num(x, "WebID")));
                 return Reply(1, "已生成任务" + task["ID"]);
             };
 
@@ -94,12 +94,12 @@ namespace LinkArtifact.Stub
             // 支付：月数 x（已有投放的价格 + 余下名额 x 单价）
             Api["UrlBuy/Task/Pay"] = r => UbMyTask(r, t =>
             {
-                if (UbI(t, "Status") != 0)
+                if (Num(t, "Status") != 0)
                 {
                     return Reply(0, "任务已支付");
                 }
                 var links = UbLinks(t).ToList();
-                int cost = UbI(t, "Month") * (links.Sum(l => UbI(l, "Price")) + UbI(t, "Price") * Math.Max(0, UbI(t, "Number") - links.Count));
+                int cost = Num(t, "Month") * (links.Sum(l => Num(l, "Price")) + Num(t, "Price") * Math.Max(0, Num(t, "Number") - links.Count));
                 if (!UbPay(r.User, -cost, 2, "【任务" + t["ID"] + "】支付"))
                 {
                     return Reply(0, "余额不足");
@@ -110,25 +110,25 @@ namespace LinkArtifact.Stub
             // 续费：按进行中的投放续 Month 个月
             Api["UrlBuy/Task/Renewals"] = r => UbMyTask(r, t =>
             {
-                var links = UbLinks(t).Where(l => UbI(l, "Status") == 1).ToList();
+                var links = UbLinks(t).Where(l => Num(l, "Status") == 1).ToList();
                 if (links.Count == 0 || r.Int("Month") <= 0)
                 {
                     return Reply(0, "没有可续费的投放");
                 }
-                int cost = r.Int("Month") * links.Sum(l => UbI(l, "Price"));
+                int cost = r.Int("Month") * links.Sum(l => Num(l, "Price"));
                 if (!UbPay(r.User, -cost, 2, "【任务" + t["ID"] + "】续费" + r.Int("Month") + "个月"))
                 {
                     return Reply(0, "余额不足");
                 }
-                t["Month"] = UbI(t, "Month") + r.Int("Month");
-                links.ForEach(l => l["Month"] = UbI(l, "Month") + r.Int("Month"));
+                t["Month"] = Num(t, "Month") + r.Int("Month");
+                links.ForEach(l => l["Month"] = Num(l, "Month") + r.Int("Month"));
                 return Reply(1, "续费成功，扣除" + cost);
             });
             Api["UrlBuy/StopTask"] = r => UbMyTask(r, t => UbSetStatus(t, 2, "已暂停"));
             // 完全暂停：进行中与未上链的投放一并撤销
             Api["UrlBuy/StopTaskAsString"] = r => UbMyTask(r, t =>
             {
-                UbLinks(t).Where(l => UbI(l, "Status") <= 1 || UbI(l, "Status") >= 4).ToList().ForEach(l => l["Status"] = 2);
+                UbLinks(t).Where(l => Num(l, "Status") <= 1 || Num(l, "Status") >= 4).ToList().ForEach(l => l["Status"] = 2);
                 return UbSetStatus(t, 3, "已完全暂停");
             });
             Api["UrlBuy/DelInfo"] = r => UbMyTask(r, t =>
@@ -144,7 +144,7 @@ namespace LinkArtifact.Stub
             // 买方通过卖方的申请，卖方随后上链
             Api["UrlBuy/Task/TaskPassLink"] = r => UbMyTask(r, t =>
             {
-                var links = UbLinks(t).Where(l => UbI(l, "Status") == 4).ToList();
+                var links = UbLinks(t).Where(l => Num(l, "Status") == 4).ToList();
                 links.ForEach(l => l["Status"] = 0);
                 return links.Count > 0 ? Reply(1, "通过" + links.Count + "个申请") : Reply(0, "没有待审核的申请");
             });
@@ -154,21 +154,21 @@ namespace LinkArtifact.Stub
             // 任务（卖方）
             Api["UrlBuy/Task/GetOkApplyList"] = r =>
             {
-                var ids = T("UrlBuyTasks").Where(t => (r.Int("listid") == 0 || UbI(t, "ID") == r.Int("listid")) && UbOpen(t)
-                    && UbMyWebs(r).Any(w => UbFits(t, w) && !UbLinks(t).Any(l => UbI(l, "WebID") == UbI(w, "ID")))).Select(t => t["ID"]);
+                var ids = T("UrlBuyTasks").Where(t => (r.Int("listid") == 0 || Num(t, "ID") == r.Int("listid")) && UbOpen(t)
+                    && UbMyWebs(r).Any(w => UbFits(t, w) && !UbLinks(t).Any(l => Num(l, "WebID") == Num(w, "ID")))).Select(t => t["ID"]);
                 return "[" + string.Join(",", ids) + "]";
             };
             // 接任务：接下买方选中的网站（待接），或用自己的网站申请空余名额
             Api["UrlBuy/Task/ApplyTask"] = r =>
             {
                 var t = Find("UrlBuyTasks", "ID", r.Int("listid"));
-                var w = UbMyWebs(r).FirstOrDefault(x => UbI(x, "ID") == r.Int("webid"));
+                var w = UbMyWebs(r).FirstOrDefault(x => Num(x, "ID") == r.Int("webid"));
                 if (t == null || w == null)
                 {
                     return Reply(0, "任务或网站不存在");
                 }
-                var link = UbLinks(t).FirstOrDefault(l => UbI(l, "WebID") == UbI(w, "ID"));
-                if (link != null && UbI(link, "Status") == 5 && UbI(t, "Status") == 1)
+                var link = UbLinks(t).FirstOrDefault(l => Num(l, "WebID") == Num(w, "ID"));
+                if (link != null && Num(link, "Status") == 5 && Num(t, "Status") == 1)
                 {
                     link["Status"] = 0;
                     return Reply(1, "接单成功");
@@ -178,14 +178,14 @@ namespace LinkArtifact.Stub
                 {
                     return Reply(0, why);
                 }
-                UbNewLink(t, w, UbI(t, "Price"), 4);
+                UbNewLink(t, w, Num(t, "Price"), 4);
                 return Reply(1, "申请成功，等待审核");
             };
             // 提交是否含关键词：1 上链开始执行（卖方入账），0 记一次不合格，2 弃接
             Api["UrlBuy/Task/OkOrNo"] = r =>
             {
                 var t = Find("UrlBuyTasks", "ID", r.Int("listid"));
-                var link = t == null ? null : UbLinks(t).FirstOrDefault(l => UbSellerOf(l, r) && UbI(l, "Status") == 0);
+                var link = t == null ? null : UbLinks(t).FirstOrDefault(l => UbSellerOf(l, r) && Num(l, "Status") == 0);
                 if (link == null)
                 {
                     return Reply(0, "没有待上链的投放");
@@ -195,14 +195,14 @@ namespace LinkArtifact.Stub
                     case 1:
                         link["Status"] = 1;
                         link["Key"] = r["key"];
-                        link["Ok"] = UbI(link, "Ok") + 1;
+                        link["Ok"] = Num(link, "Ok") + 1;
                         link["Time"] = Now();
-                        int earn = UbI(link, "Price") * UbI(link, "Month");
+                        int earn = Num(link, "Price") * Num(link, "Month");
                         link["EarnPrice"] = earn * 1000;
                         UbPay(r.User, earn, 1, "【投放" + link["ID"] + "】收入");
                         return Reply(1, "已上链");
                     case 0:
-                        link["No"] = UbI(link, "No") + 1;
+                        link["No"] = Num(link, "No") + 1;
                         return Reply(1, "已记录不含关键词");
                     case 2:
                         T("UrlBuyLinks").Remove(link);
@@ -211,15 +211,15 @@ namespace LinkArtifact.Stub
                 return Reply(0, "提交类型错误");
             };
             // 弃接：删除自己在该任务中未执行的投放
-            Api["UrlBuy/Task/RefuseTask"] = r => UbSellerDel(r, l => UbI(l, "Status") == 0 || UbI(l, "Status") == 5, "弃接");
+            Api["UrlBuy/Task/RefuseTask"] = r => UbSellerDel(r, l => Num(l, "Status") == 0 || Num(l, "Status") == 5, "弃接");
             // 撤回：删除自己在该任务中申请中的投放
-            Api["UrlBuy/Task/RevocationApply"] = r => UbSellerDel(r, l => UbI(l, "Status") == 4, "撤回");
+            Api["UrlBuy/Task/RevocationApply"] = r => UbSellerDel(r, l => Num(l, "Status") == 4, "撤回");
 
             // 投放（买方，按投放ID）
             Api["UrlBuy/SetUrge"] = r => UbMyLink(r, l => { l["Urge"] = Now(); return Reply(1, "已催促"); });
             Api["UrlBuy/EndTask"] = r => UbMyLink(r, l =>
             {
-                if (UbI(l, "Status") == 2 || UbI(l, "Status") == 3)
+                if (Num(l, "Status") == 2 || Num(l, "Status") == 3)
                 {
                     return Reply(0, "投放已结束");
                 }
@@ -236,8 +236,8 @@ namespace LinkArtifact.Stub
                     l["Ok"] = 0;
                     l["No"] = 0;
                 }
-                bool ok = UbI(l, "Status") == 1 && l["Key"].ToString() != "";
-                l[ok ? "Ok" : "No"] = UbI(l, ok ? "Ok" : "No") + 1;
+                bool ok = Num(l, "Status") == 1 && l["Key"].ToString() != "";
+                l[ok ? "Ok" : "No"] = Num(l, ok ? "Ok" : "No") + 1;
                 return Reply(ok ? 1 : 0, ok ? "链接正常" : "链接异常");
             });
 
@@ -246,25 +246,25 @@ namespace LinkArtifact.Stub
             {
                 var d = new Dictionary<string, object>(t);
                 d["ApplyNumber"] = UbLinks(t).Count();
-                d["PassNumber"] = UbLinks(t).Count(l => UbI(l, "Status") < 4);
+                d["PassNumber"] = UbLinks(t).Count(l => Num(l, "Status") < 4);
                 return d;
             }).ToList());
             Api["UrlBuy/Manage/GetManageList"] = r =>
             {
                 int[] status = { -1, 4, 1, 2, 3 };
                 int type = r.Int("Type");
-                var rows = UbBuyerLinks(r).Where(l => type <= 0 || type > 4 || UbI(l, "Status") == status[type]).ToList();
+                var rows = UbBuyerLinks(r).Where(l => type <= 0 || type > 4 || Num(l, "Status") == status[type]).ToList();
                 return Reply(1, "OK", "Count", rows.Count, "List", Page(rows, r.Int("Page"), 15).Select(UbLinkRow).ToList());
             };
-            Api["UrlBuy/Manage/ExportOkList"] = r => Reply(1, "OK", "List", UbBuyerLinks(r).Where(l => UbI(l, "Status") == 1).Select(UbLinkRow).ToList());
+            Api["UrlBuy/Manage/ExportOkList"] = r => Reply(1, "OK", "List", UbBuyerLinks(r).Where(l => Num(l, "Status") == 1).Select(UbLinkRow).ToList());
             Api["UrlBuy/Menage/GetPrice"] = r => Reply(1, "OK", "Price", UbBalance(r.User));
             Api["BuyUrl/Log/PriceList"] = r =>
             {
                 var rows = T("UrlBuyPriceLog").Where(x => Owns(x, r)
-                    && (r.Int("StartTime") <= 0 || UbI(x, "Time") >= r.Int("StartTime")) && (r.Int("EndTime") <= 0 || UbI(x, "Time") <= r.Int("EndTime"))
-                    && (r.Int("Searchtype") <= 0 || UbI(x, "Type") == r.Int("Searchtype"))
+                    && (r.Int("StartTime") <= 0 || Num(x, "Time") >= r.Int("StartTime")) && (r.Int("EndTime") <= 0 || Num(x, "Time") <= r.Int("EndTime"))
+                    && (r.Int("Searchtype") <= 0 || Num(x, "Type") == r.Int("Searchtype"))
                     && (r["key"] == "" || x["Memo"].ToString().Contains(r["key"]) || x["Water"].ToString().Contains(r["key"])))
-                    .OrderByDescending(x => UbI(x, "ID")).ToList();
+                    .OrderByDescending(x => Num(x, "ID")).ToList();
                 return Reply(1, "OK", "Count", rows.Count, "List", Page(rows, r.Int("page"), 14));
             };
 
@@ -276,35 +276,35 @@ namespace LinkArtifact.Stub
                     (r["SortList"] == "" || UbList(r["SortList"]).Contains(w["Sort"].ToString()))
                     && (r["Key"] == "" || w["Name"].ToString().Contains(r["Key"]) || w["Url"].ToString().Contains(r["Key"]))
                     && (r.Int("MinBR") < 0 || UbBR(w, bs) >= r.Int("MinBR")) && (r.Int("MaxBR") <= 0 || UbBR(w, bs) <= r.Int("MaxBR"))
-                    && (r.Int("MinBaiduRecord") < 0 || UbI(w, "BaiDuRecord") >= r.Int("MinBaiduRecord")) && (r.Int("MaxBaiduRecord") <= 0 || UbI(w, "BaiDuRecord") <= r.Int("MaxBaiduRecord"))
-                    && (r.Int("Outlink") < 0 || UbI(w, "OutLinks") <= r.Int("Outlink"))
-                    && UbI(w, "Price") >= r.Int("MinPrice") && (r.Int("MaxPrice") <= 0 || UbI(w, "Price") <= r.Int("MaxPrice"))
-                    && (r.Int("MGKey") != 1 || UbI(w, "GrayKey") == 1) && (r.Int("IsSensitiveKey") != 1 || UbI(w, "GrayKey") == 0)
-                    && (r.Int("Online") != 1 || UbI(w, "Online") > 0)
+                    && (r.Int("MinBaiduRecord") < 0 || Num(w, "BaiDuRecord") >= r.Int("MinBaiduRecord")) && (r.Int("MaxBaiduRecord") <= 0 || Num(w, "BaiDuRecord") <= r.Int("MaxBaiduRecord"))
+                    && (r.Int("Outlink") < 0 || Num(w, "OutLinks") <= r.Int("Outlink"))
+                    && Num(w, "Price") >= r.Int("MinPrice") && (r.Int("MaxPrice") <= 0 || Num(w, "Price") <= r.Int("MaxPrice"))
+                    && (r.Int("MGKey") != 1 || Num(w, "GrayKey") == 1) && (r.Int("IsSensitiveKey") != 1 || Num(w, "GrayKey") == 0)
+                    && (r.Int("Online") != 1 || Num(w, "Online") > 0)
                     && (r.Int("IsShell") != 1 || Owns(w, r))
-                    && (r.Int("Status") <= 0 || UbI(w, "Status") == r.Int("Status"))).ToList();
+                    && (r.Int("Status") <= 0 || Num(w, "Status") == r.Int("Status"))).ToList();
                 return Reply(1, "OK", "Count", rows.Count, "List", Page(rows, r.Int("Page"), 16).Select(w => new Dictionary<string, object>(w) { { "WebID", w["ID"] } }).ToList());
             };
             // 网站可接的任务（任务大厅）
             Api["UrlBuy/GetByWebList"] = r =>
             {
-                var w = UbMyWebs(r).FirstOrDefault(x => UbI(x, "ID") == r.Int("WebID"));
+                var w = UbMyWebs(r).FirstOrDefault(x => Num(x, "ID") == r.Int("WebID"));
                 var rows = T("UrlBuyTasks").Where(t => UbOpen(t) && !Owns(t, r) && (r.Int("WebID") == 0 || w != null && UbFits(t, w))
-                    && UbI(t, "Price") >= r.Int("MinPrice") && (r.Int("MaxPrice") <= 0 || UbI(t, "Price") <= r.Int("MaxPrice"))
-                    && (r.Int("BrStatus") <= 0 || UbI(t, "BRStatus") == r.Int("BrStatus"))
-                    && UbI(t, "BR") >= r.Int("MinBR") && (r.Int("MaxBR") <= 0 || UbI(t, "BR") <= r.Int("MaxBR"))
-                    && (r.Int("BaiduRecord") <= 0 || UbI(t, "BaiDuRecord") <= r.Int("BaiduRecord"))
-                    && (r.Int("OutLink") <= 0 || UbI(t, "OutLink") >= r.Int("OutLink"))).ToList();
+                    && Num(t, "Price") >= r.Int("MinPrice") && (r.Int("MaxPrice") <= 0 || Num(t, "Price") <= r.Int("MaxPrice"))
+                    && (r.Int("BrStatus") <= 0 || Num(t, "BRStatus") == r.Int("BrStatus"))
+                    && Num(t, "BR") >= r.Int("MinBR") && (r.Int("MaxBR") <= 0 || Num(t, "BR") <= r.Int("MaxBR"))
+                    && (r.Int("BaiduRecord") <= 0 || Num(t, "BaiDuRecord") <= r.Int("BaiduRecord"))
+                    && (r.Int("OutLink") <= 0 || Num(t, "OutLink") >= r.Int("OutLink"))).ToList();
                 return Reply(1, "OK", "Count", rows.Count, "List", Page(rows, r.Int("Page"), 16).Select(t => new Dictionary<string, object>(t) {
-                    { "ApplyNumber", UbLinks(t).Count() }, { "PassNumber", UbLinks(t).Count(l => UbI(l, "Status") < 4) } }).ToList());
+                    { "ApplyNumber", UbLinks(t).Count() }, { "PassNumber", UbLinks(t).Count(l => Num(l, "Status") < 4) } }).ToList());
             };
             // 订单管理（卖方）：1 全部，2 执行中，3 已撤销，4 已完成
             Api["UrlBuy/GetList"] = r =>
             {
                 int[] status = { -1, -1, 1, 2, 3 };
                 int type = r.Int("Type");
-                var rows = T("UrlBuyLinks").Where(l => UbSellerOf(l, r) && (r.Int("WebID") == 0 || UbI(l, "WebID") == r.Int("WebID"))
-                    && (type <= 1 || type > 4 || UbI(l, "Status") == status[type])).ToList();
+                var rows = T("UrlBuyLinks").Where(l => UbSellerOf(l, r) && (r.Int("WebID") == 0 || Num(l, "WebID") == r.Int("WebID"))
+                    && (type <= 1 || type > 4 || Num(l, "Status") == status[type])).ToList();
                 var list = (r.Int("Page") > 0 ? Page(rows, r.Int("Page"), 10) : rows).Select(l =>
                 {
                     var t = Find("UrlBuyTasks", "ID", l["ListID"]);
@@ -312,7 +312,7 @@ namespace LinkArtifact.Stub
                     d["Number"] = t["Number"];
                     d["Title"] = t["Title"];
                     d["Apply"] = UbLinks(t).Count();
-                    d["Pass"] = UbLinks(t).Count(x => UbI(x, "Status") < 4);
+                    d["Pass"] = UbLinks(t).Count(x => Num(x, "Status") < 4);
                     d["EarnPrice"] = l["EarnPrice"];
                     return d;
                 }).ToList();
@@ -321,7 +321,7 @@ namespace LinkArtifact.Stub
             Api["BuyUrl/Web/GetWebList"] = r => Reply(1, "OK", "List", UbMyWebs(r).Select(w =>
             {
                 var d = new Dictionary<string, object> { { "tk_weblist_id", w["ID"] }, { "Sort", w["Sort"] },
-                    { "EarnPrice", T("UrlBuyLinks").Where(l => UbI(l, "WebID") == UbI(w, "ID")).Sum(l => UbI(l, "EarnPrice")) / 1000.0 } };
+                    { "EarnPrice", T("UrlBuyLinks").Where(l => Num(l, "WebID") == Num(w, "ID")).Sum(l => Num(l, "EarnPrice")) / 1000.0 } };
                 foreach (string k in new[] { "Name", "Url", "BaiDuRecord", "AZBR", "ZZBR", "PR", "OutLinks", "Status", "Price" })
                 {
                     d["z_weblist_" + k.ToLower()] = w.ContainsKey(k) ? w[k] : null;
@@ -331,7 +331,7 @@ namespace LinkArtifact.Stub
             }).ToList());
             Api["UrlBuy/SetUrlBuyPrice"] = r =>
             {
-                var w = UbMyWebs(r).FirstOrDefault(x => UbI(x, "ID") == r.Int("webid"));
+                var w = UbMyWebs(r).FirstOrDefault(x => Num(x, "ID") == r.Int("webid"));
                 if (w == null || r.Int("Price") <= 0)
                 {
                     return Reply(0, w == null ? "网站不存在" : "价格必须大于0");
@@ -371,10 +371,6 @@ namespace LinkArtifact.Stub
             };
         }
 
-        static int UbI(Dictionary<string, object> Row, string Key)
-        {
-            return Row.ContainsKey(Key) && Row[Key] != null ? Convert.ToInt32(Row[Key]) : 0;
-        }
 
         static List<string> UbList(string Text)
         {
@@ -433,19 +429,19 @@ namespace LinkArtifact.Stub
         /// <summary>请求用户未删除的任务</summary>
         static IEnumerable<Dictionary<string, object>> UbTasks(Request r)
         {
-            return T("UrlBuyTasks").Where(t => Owns(t, r) && UbI(t, "Deleted") == 0);
+            return T("UrlBuyTasks").Where(t => Owns(t, r) && Num(t, "Deleted") == 0);
         }
 
         /// <summary>对请求用户自己的任务（字段 id）执行操作，没有时 Code 0</summary>
         static object UbMyTask(Request r, Func<Dictionary<string, object>, object> Do)
         {
-            var t = UbTasks(r).FirstOrDefault(x => UbI(x, "ID") == r.Int("id"));
+            var t = UbTasks(r).FirstOrDefault(x => Num(x, "ID") == r.Int("id"));
             return t == null ? Reply(0, "任务不存在") : Do(t);
         }
 
         static object UbSetStatus(Dictionary<string, object> Task, int Status, string Msg)
         {
-            if (UbI(Task, "Status") == 0)
+            if (Num(Task, "Status") == 0)
             {
                 return Reply(0, "任务未支付");
             }
@@ -457,7 +453,7 @@ namespace LinkArtifact.Stub
         static object UbMyLink(Request r, Func<Dictionary<string, object>, object> Do)
         {
             int id = r["TK_ID"] != "" ? r.Int("TK_ID") : r.Int("id");
-            var l = UbBuyerLinks(r).FirstOrDefault(x => UbI(x, "ID") == id);
+            var l = UbBuyerLinks(r).FirstOrDefault(x => Num(x, "ID") == id);
             return l == null ? Reply(0, "投放不存在") : Do(l);
         }
 
@@ -486,7 +482,7 @@ namespace LinkArtifact.Stub
 
         static object UbSellerDel(Request r, Func<Dictionary<string, object>, bool> Which, string Msg)
         {
-            int n = T("UrlBuyLinks").RemoveAll(l => UbI(l, "ListID") == r.Int("id") && UbSellerOf(l, r) && Which(l));
+            int n = T("UrlBuyLinks").RemoveAll(l => Num(l, "ListID") == r.Int("id") && UbSellerOf(l, r) && Which(l));
             return n > 0 ? Reply(1, "已" + Msg + n + "个") : Reply(0, "没有可" + Msg + "的投放");
         }
 
@@ -506,21 +502,21 @@ namespace LinkArtifact.Stub
         /// <summary>网站权重：BRStatus 1 爱站，2 站长，其他取较大者</summary>
         static int UbBR(Dictionary<string, object> Web, int BRStatus)
         {
-            return BRStatus == 1 ? UbI(Web, "AZBR") : BRStatus == 2 ? UbI(Web, "ZZBR") : Math.Max(UbI(Web, "AZBR"), UbI(Web, "ZZBR"));
+            return BRStatus == 1 ? Num(Web, "AZBR") : BRStatus == 2 ? Num(Web, "ZZBR") : Math.Max(Num(Web, "AZBR"), Num(Web, "ZZBR"));
         }
 
         /// <summary>任务可接：已支付、进行中、未满额</summary>
         static bool UbOpen(Dictionary<string, object> Task)
         {
-            return UbI(Task, "Status") == 1 && UbI(Task, "Deleted") == 0 && UbLinks(Task).Count() < UbI(Task, "Number");
+            return Num(Task, "Status") == 1 && Num(Task, "Deleted") == 0 && UbLinks(Task).Count() < Num(Task, "Number");
         }
 
         /// <summary>网站满足任务要求：收录、权重、外链、敏感词、分类，且不是任务主人的网站</summary>
         static bool UbFits(Dictionary<string, object> Task, Dictionary<string, object> Web)
         {
-            return UbI(Web, "UserID") != UbI(Task, "UserID") && UbI(Web, "BaiDuRecord") >= UbI(Task, "BaiDuRecord")
-                && UbBR(Web, UbI(Task, "BRStatus")) >= UbI(Task, "BR") && (UbI(Task, "OutLink") <= 0 || UbI(Web, "OutLinks") <= UbI(Task, "OutLink"))
-                && (UbI(Task, "GrayKey") == 0 || UbI(Web, "GrayKey") == 1)
+            return Num(Web, "UserID") != Num(Task, "UserID") && Num(Web, "BaiDuRecord") >= Num(Task, "BaiDuRecord")
+                && UbBR(Web, Num(Task, "BRStatus")) >= Num(Task, "BR") && (Num(Task, "OutLink") <= 0 || Num(Web, "OutLinks") <= Num(Task, "OutLink"))
+                && (Num(Task, "GrayKey") == 0 || Num(Web, "GrayKey") == 1)
                 && (Task["SortList"].ToString() == "" || UbList(Task["SortList"].ToString()).Contains(Web["Sort"].ToString()));
         }
     }
