@@ -371,7 +371,6 @@ namespace LinkArtifact.Stub
             };
         }
 
-
         static List<string> UbList(string Text)
         {
             return Text.Split(new[] { ',', '，' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToList();
