@@ -9,7 +9,7 @@ fi
 dotnet build LinkArtifact.slnx -nologo -v q || exit 1
 cd bin
 export MONO_IOMAP=all MONO_PATH="$PWD"
-xvfb-run -a mono xunit.console.exe tests.dll -parallel none > ../test-output.txt 2>&1
+timeout 1800 xvfb-run -a mono xunit.console.exe tests.dll -parallel none > ../test-output.txt 2>&1
 rc=$?
 cat ../test-output.txt
 python3 - <<'PY'
