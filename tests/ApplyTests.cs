@@ -29,7 +29,7 @@ public class ApplyTests : IClassFixture<StubFixture>
         Assert.Equal(1, list.Single(a => a.ToWebID == 1).Sort);
         Assert.Equal(list.Count, count);
         Assert.Equal("控件面板", pager[1].Name);
-        Assert.Empty(List(1, 2).Where(a => a.WebID == 1));
+        Assert.DoesNotContain(List(1, 2), a => a.WebID == 1);
         // 别人的网站、不存在的网站、别的网站的关键词
         Assert.Equal(0, Apply.Post(1, 2, 2, "").Code);
         Assert.Equal(0, Apply.Post(50, 999, 1, "").Code);
