@@ -2,7 +2,7 @@
  * STAND-IN (stubs/): the link-swap endpoints: applications (Apply), posted links (Post), pushes,
  * ad tasks and VIP prices (see Server.cs).
  * Tables: Apply (WebID applies to ToWebID; Status 1 申请中, 0 已通过, 2 已拒绝; Sort 1 超级申请),
- * ApplyKeys (a site's keywords: ID, WebID, Key), Post (a user's pushed ranking projects),
+ * Keys (a site's keywords, as Web.Add stores them), Post (a user's pushed ranking projects),
  * Push (notices, UserID 0 for everyone), AD (announcements), VipPrice.
  */
 using System;
@@ -76,7 +76,7 @@ namespace LinkArtifact.Stub
         {
             var web = Find("Webs", "ID", r.Int("webid"));
             var to = Find("Webs", "ID", r.Int("towebid"));
-            var key = Find("ApplyKeys", "ID", r.Int("keyid"));
+            var key = Find("Keys", "ID", r.Int("keyid"));
             if (web == null || !Owns(web, r))
             {
                 return Reply(0, "网站不存在");
@@ -116,8 +116,8 @@ namespace LinkArtifact.Stub
                 var to = Find("Webs", "ID", x["ToWebID"]);
                 // 对方网站的数据：从我方看，另一边的网站
                 var other = Num(x["UserID"]) == me ? to : from;
-                var key = Find("ApplyKeys", "ID", x["KeyID"]);
-                var toKey = Find("ApplyKeys", "ID", x["ToKeyID"]);
+                var key = Find("Keys", "ID", x["KeyID"]);
+                var toKey = Find("Keys", "ID", x["ToKeyID"]);
                 return new Dictionary<string, object> { { "ID", x["ID"] }, { "WebID", x["WebID"] }, { "ToWebID", x["ToWebID"] }, { "UserID", x["UserID"] }, { "ToUserID", x["ToUserID"] },
                     { "Key", key == null ? "" : key["Key"] }, { "ToKey", toKey == null ? "" : toKey["Key"] }, { "Url", from == null ? "" : from["Url"] }, { "ToUrl", to == null ? "" : to["Url"] },
                     { "QQ", QQ(x["UserID"]) }, { "ToQQ", QQ(x["ToUserID"]) }, { "UserData", x["UserData"] }, { "Sort", x["Sort"] }, { "Status", x["Status"] }, { "Time", x["Time"] },
@@ -150,7 +150,7 @@ namespace LinkArtifact.Stub
                 row["Status"] = 2;
                 return Reply(1, "已拒绝");
             }
-            var key = Find("ApplyKeys", "ID", r.Int("KeyID"));
+            var key = Find("Keys", "ID", r.Int("KeyID"));
             if (key == null || Num(key["WebID"]) != Num(row["ToWebID"]))
             {
                 return Reply(0, "关键字不存在");
@@ -160,7 +160,7 @@ namespace LinkArtifact.Stub
             row["LinkTime"] = Now();
             row["Online"] = true;
             var from = Find("Webs", "ID", row["WebID"]);
-            var fromKey = Find("ApplyKeys", "ID", row["KeyID"]);
+            var fromKey = Find("Keys", "ID", row["KeyID"]);
             return Reply(1, string.Format("<a href=\"{0}\" target=\"_blank\">{1}</a>", from == null ? "" : from["Url"], fromKey == null ? "" : fromKey["Key"]));
         }
 
