@@ -123,11 +123,11 @@ namespace LinkArtifact.Stub
                 return "<html><body>" + Status + "</body></html>";
             }
             StringBuilder html = new StringBuilder("<html><head><title>" + host + "</title></head><body>\n");
-            foreach (object link in (List<object>)site["Links"])
+            foreach (object link in Urls(site["Links"]))
             {
                 html.AppendFormat("<a href=\"{0}\" target=\"_blank\">{0}</a>\n", link);
             }
-            foreach (object link in (List<object>)site["NoFollow"])
+            foreach (object link in Urls(site["NoFollow"]))
             {
                 html.AppendFormat("<a href=\"{0}\" rel=\"nofollow\" target=\"_blank\">{0}</a>\n", link);
             }
@@ -145,11 +145,11 @@ namespace LinkArtifact.Stub
             Dictionary<string, object> site;
             if (q.StartsWith("site:") && (site = SiteOf(q.Substring(5))) != null)
             {
-                return Results("<div class=\"nums\">百度为您找到相关结果约" + Count(site["BaiDuRecord"]) + "个</div>", ((List<object>)site["Pages"]).Take(Size).Select((u, i) => block(i + 1, u.ToString())));
+                return Results("<div class=\"nums\">百度为您找到相关结果约" + Count(site["BaiDuRecord"]) + "个</div>", Urls(site["Pages"]).Take(Size).Select((u, i) => block(i + 1, u.ToString())));
             }
             if (q.StartsWith("domain:") && (site = SiteOf(q.Substring(7))) != null)
             {
-                var from = T("Sites").Where(s => s != site && ((List<object>)s["Links"]).Any(l => SiteOf(l.ToString()) == site)).Select(s => "http://" + s["Host"] + "/");
+                var from = T("Sites").Where(s => s != site && Urls(s["Links"]).Any(l => SiteOf(l.ToString()) == site)).Select(s => "http://" + s["Host"] + "/");
                 return Results("<div class=\"nums\">百度为您找到相关结果约" + Count(site["BaiDuBackLinks"]) + "个</div>", from.Take(Size).Select((u, i) => block(i + 1, u)));
             }
             if ((site = SiteOf(q)) != null)
@@ -158,14 +158,14 @@ namespace LinkArtifact.Stub
                 {
                     return "<html><head><meta http-equiv=\"refresh\" content=\"0;url=http://www.baidu.com/s?wd=" + site["Host"] + "\"></head><body></body></html>";
                 }
-                return Results("<div class=\"nums\">该网站共有 <b>" + Count(site["BaiDuRecord"]) + "</b> 个网页被百度收录</div>", ((List<object>)site["Pages"]).Take(Size).Select((u, i) => block(i + 1, u.ToString())));
+                return Results("<div class=\"nums\">该网站共有 <b>" + Count(site["BaiDuRecord"]) + "</b> 个网页被百度收录</div>", Urls(site["Pages"]).Take(Size).Select((u, i) => block(i + 1, u.ToString())));
             }
             var key = Find("Keywords", "Key", Q);
             if (key == null)
             {
                 return "<html><body><div class=\"nors\"><p>抱歉，没有找到与“<em>" + HttpUtility.HtmlEncode(Q) + "</em>”相关的网页。</p></div></body></html>";
             }
-            var urls = (List<object>)key["Baidu"];
+            var urls = Urls(key["Baidu"]);
             return Results("<div class=\"nums\">百度为您找到相关结果约" + urls.Count + "个</div>", urls.Take(Size).Select((u, i) => block(i + 1, u.ToString())));
         }
 
@@ -177,7 +177,7 @@ namespace LinkArtifact.Stub
             var site = SiteOf(q.StartsWith("site:") ? q.Substring(5) : q);
             if (site != null)
             {
-                return Results("<span class=\"nums\">找到相关结果约" + Count(site["A360Record"]) + "个</span>", ((List<object>)site["Pages"]).Take(Size).Select((u, i) => block(i + 1, u.ToString())));
+                return Results("<span class=\"nums\">找到相关结果约" + Count(site["A360Record"]) + "个</span>", Urls(site["Pages"]).Take(Size).Select((u, i) => block(i + 1, u.ToString())));
             }
             return Engine(Q, "A360", Size, block);
         }
@@ -190,8 +190,14 @@ namespace LinkArtifact.Stub
             {
                 return "<html><body><p>抱歉，未找到和“" + HttpUtility.HtmlEncode(Q) + "”相关的网页。请检查输入是否正确，或简化查询词或尝试其他相关词。</p></body></html>";
             }
-            var urls = (List<object>)key[Field];
+            var urls = Urls(key[Field]);
             return Results("<span class=\"nums\">找到相关结果约" + urls.Count + "个</span>", urls.Take(Size).Select((u, i) => Block(i + 1, u.ToString())));
+        }
+
+        /// <summary>表中的一列网址：空数组读出时为行的列表，一律按对象列出</summary>
+        static List<object> Urls(object Value)
+        {
+            return ((System.Collections.IEnumerable)Value).Cast<object>().ToList();
         }
 
         static string Results(string Head, IEnumerable<string> Blocks)

@@ -50,4 +50,18 @@ public class RecordTests : IClassFixture<StubFixture>
         Assert.False(File.Exists(monitor));
         Assert.Equal(-1, Record.GetPR("www.demo-site.com"));
     }
+
+    [Fact]
+    public void ASiteWithAnEmptyNoFollowListCountsItsOutLinks()
+    {
+        AppConfig.Token = "TOKEN2";
+        try
+        {
+            string monitor = Path.Combine(Application.StartupPath, "Monitor_1.txt");
+            File.Delete(monitor);
+            Assert.Equal(1, Record.Go(1).Code);
+            Assert.Equal(1, Web.Get(1).OutLinks);
+        }
+        finally { AppConfig.Token = "TOKEN"; }
+    }
 }

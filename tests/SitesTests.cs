@@ -20,6 +20,8 @@ public class SitesTests : IClassFixture<StubFixture>
         Assert.Equal(0, BaiDuTop.GetPhoneKeyTop("www.demo-site.com", "没有的词"));
         Assert.Equal(0, BaiDuTop.GetSoGouKeyTop("www.demo-site.com", "没有的词"));
         Assert.Equal(0, BaiDuTop.Get360Top("www.demo-site.com", "没有的词"));
+        // 数据中为空列表的结果页
+        Assert.Equal(0, BaiDuTop.GetPhoneKeyTop("http://www.example-two.com", "示例关键字"));
     }
 
     [Fact]
