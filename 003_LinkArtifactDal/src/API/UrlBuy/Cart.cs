@@ -151,7 +151,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
                    , EncryptData.En(Month.ToString(), time), EncryptData.En(Url, time), EncryptData.En(Key, time)
                    );
 
-                Console.WriteLine("{0} {1}", AppConfig.UrlBuy_Cart_PutIn, urlParam);
+                Console.WriteLine(AppConfig.UrlBuy_Cart_PutIn, urlParam);
 
                 string json = "";
                 NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_Cart_PutIn, AppConfig.UrlBuy_Cart_PutIn, "", "", false, false, new System.Net.CookieContainer(), urlParam, true, out json);
