@@ -5,8 +5,7 @@
  * list for it (Pages), record and back-link counts, snapshot dates and weights. Table Keywords: per
  * keyword the ordered result urls of each engine (Baidu, Phone, SoGou, A360) and its 360 index.
  * Table ChaKeys: the 91cha keys that are accepted (none in the sample). Engine pages always answer
- * 200, since the rank methods retry a failed download without end. Also Web/UpDateUrl, the upload
- * of Record.Go's figures.
+ * 200. Also Web/UpDateUrl, the upload of Record.Go's figures.
  */
 using System;
 using System.Collections.Generic;

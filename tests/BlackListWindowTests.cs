@@ -65,13 +65,14 @@ public class BlackListWindowTests : IClassFixture<StubFixture>
                 Pump(500);
                 Loaded(form, "共12条 第1/2页", 1, 100, 101, 102, 103, 104, 105, 106, 107, 108);
 
-                // 删除：选中 WebID 100 的行，在其“删除”格上单击；重新载入后第 11 行补上
-                ListViewItem row = list.Items[1];
+                // 删除：选中 WebID 100 与 101 两行，在后一行的“删除”格上单击，删去的是被单击的行；重新载入后第 11 行补上
+                list.Items[1].Selected = true;
+                ListViewItem row = list.Items[2];
                 row.Selected = true;
                 System.Drawing.Rectangle cell = row.SubItems[4].Bounds;
                 Assert.Equal(4, row.SubItems.IndexOf(row.GetSubItemAt(cell.X + cell.Width / 2, cell.Y + cell.Height / 2)));
                 typeof(Control).GetMethod("OnMouseClick", Any).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0) });
-                Loaded(form, "共11条 第1/2页", 1, 101, 102, 103, 104, 105, 106, 107, 108, 109);
+                Loaded(form, "共11条 第1/2页", 1, 100, 102, 103, 104, 105, 106, 107, 108, 109);
             }
         });
     }

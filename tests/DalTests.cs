@@ -85,7 +85,7 @@ public class DalTests : IClassFixture<StubFixture>
             dt.Rows.Add("乙站", "2");
             DataTableToExcel.DataTable1Excel(dt, file);
             string html = File.ReadAllText(file, Encoding.UTF8);
-            Assert.StartsWith("<meta http-equiv=\"Content-Type\" content=\"text/html;charset=gb2312\"/>", html);
+            Assert.StartsWith("<meta http-equiv=\"Content-Type\" content=\"text/html;charset=utf-8\"/>", html);
             Assert.Contains("权重", html);
             Assert.Contains("甲站", html);
             Assert.Contains("乙站", html);

@@ -40,7 +40,7 @@ public class RecordTests : IClassFixture<StubFixture>
     }
 
     [Fact]
-    public void PausedSiteIsSkippedAndThePlaceholderKeyGivesNoPR()
+    public void PausedSiteIsSkippedAMissingOneFailsAndThePlaceholderKeyGivesNoPR()
     {
         string monitor = Path.Combine(Application.StartupPath, "Monitor_5.txt");
         File.Delete(monitor);
@@ -48,6 +48,10 @@ public class RecordTests : IClassFixture<StubFixture>
         Assert.Equal(1, rd.Code);
         Assert.Equal("网站已暂停，跳过", rd.Msg);
         Assert.False(File.Exists(monitor));
+        // 没有这个网站：检测失败，不是 Code 1 “OK”
+        rd = Record.Go(999);
+        Assert.Equal(-1, rd.Code);
+        Assert.NotEqual("OK", rd.Msg);
         Assert.Equal(-1, Record.GetPR("www.demo-site.com"));
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Threading.Tasks;
 using LinkArtifact.Common;
 using LinkArtifact.Dal.Tools;
 using Xunit;
@@ -22,6 +23,20 @@ public class SitesTests : IClassFixture<StubFixture>
         Assert.Equal(0, BaiDuTop.Get360Top("www.demo-site.com", "没有的词"));
         // 数据中为空列表的结果页
         Assert.Equal(0, BaiDuTop.GetPhoneKeyTop("http://www.example-two.com", "示例关键字"));
+
+        // 搜索站连不上：试过几次后给 0，不无限重试
+        IWebProxy proxy = WebRequest.DefaultWebProxy;
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + StubFixture.FreePort());
+        try
+        {
+            foreach (Func<string, string, int> top in new Func<string, string, int>[] { BaiDuTop.GetKeyTop, BaiDuTop.GetPhoneKeyTop, BaiDuTop.GetSoGouKeyTop, BaiDuTop.Get360Top })
+            {
+                Task<int> rank = Task.Run(() => top("www.demo-site.com", "示例网站"));
+                Assert.True(rank.Wait(20000), top.Method.Name);
+                Assert.Equal(0, rank.Result);
+            }
+        }
+        finally { WebRequest.DefaultWebProxy = proxy; }
     }
 
     [Fact]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using LinkArtifact.Common;
+using LinkArtifact.Dal;
 using LinkArtifact.Dal.API;
 using LinkArtifact.Model;
 using Xunit;
@@ -48,6 +49,16 @@ public class TJTests : IClassFixture<StubFixture>
         Assert.Equal(2, TJ.GetWithdrawalList(0, now + 600).Count);
 
         Assert.Equal(0, TJ.AddWithdrawal().Code);
+        // 平台连不上：Code -1 与错误说明，不是空的结果
+        string host = AppConfig.Host;
+        AppConfig.Host = "http://127.0.0.1:" + StubFixture.FreePort();
+        try
+        {
+            ReturnData failed = TJ.AddWithdrawal();
+            Assert.Equal(-1, failed.Code);
+            Assert.False(string.IsNullOrEmpty(failed.Msg));
+        }
+        finally { AppConfig.Host = host; }
         ti = TJ.GetTJInfo();
         Assert.Equal(50, ti.HasPrice);
         Assert.Equal(0, ti.CanPrice);

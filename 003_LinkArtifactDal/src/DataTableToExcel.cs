@@ -45,7 +45,7 @@ namespace LinkArtifact.Dal
                     gv.DataBind();
                     gv.RenderControl(htw);
                     // WriteAllText creates the file at Path or overwrites it if it exists.
-                    File.WriteAllText(Path, "<meta http-equiv=\"Content-Type\" content=\"text/html;charset=gb2312\"/>" + sw.ToString(), Encoding.UTF8);
+                    File.WriteAllText(Path, "<meta http-equiv=\"Content-Type\" content=\"text/html;charset=utf-8\"/>" + sw.ToString(), Encoding.UTF8);
                 }
             }
             catch (Exception se)
@@ -69,7 +69,7 @@ namespace LinkArtifact.Dal
                     gv.AllowPaging = false;
                     gv.DataBind();
                     gv.RenderControl(htw);
-                    File.WriteAllText(Path, "<meta http-equiv=\"Content-Type\" content=\"text/html;charset=gb2312\"/>" + sw.ToString(), Encoding.UTF8);
+                    File.WriteAllText(Path, "<meta http-equiv=\"Content-Type\" content=\"text/html;charset=utf-8\"/>" + sw.ToString(), Encoding.UTF8);
                 }
             }
             catch (Exception se)

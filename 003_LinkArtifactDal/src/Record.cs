@@ -39,7 +39,7 @@ namespace LinkArtifact.Dal
             try
             {
                 // Runs the helper executable with a hidden window; the temporary file below is
-                // both its input and its output.
+                // both its input and its output, and is deleted once read.
                 Process thread = new Process();
                 thread.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 thread.StartInfo.FileName = Application.StartupPath + "\\LinkArtifactSocket.exe";
@@ -60,6 +60,7 @@ namespace LinkArtifact.Dal
                 // Blocks until the helper exits, because the reply is read from the same file
                 // afterwards.
                 thread.WaitForExit();
+                thread.Dispose();
                 rd.Code = 1;
                 rd.Msg = "OK";
                 // If the helper removed the file or never wrote one, nothing below runs and the
@@ -67,6 +68,7 @@ namespace LinkArtifact.Dal
                 if (File.Exists(Temp_FileName))
                 {
                     string Results = File.ReadAllText(Temp_FileName, Encoding.UTF8);
+                    File.Delete(Temp_FileName);
                     int Max_Code_Int = 0;
                     // A missing or non-numeric Code leaves Max_Code_Int at 0, which does not start
                     // the local checks.
@@ -257,8 +259,8 @@ namespace LinkArtifact.Dal
             }
             catch (Exception e)
             { 
-                rd.Code = 1;
-                rd.Msg = "OK";
+                rd.Code = -1;
+                rd.Msg = e.Message.ToString();
             }
             return rd;
         }

@@ -1,7 +1,8 @@
 /*
  * Reads referral commission data and the referred-user lists, files a withdrawal and lists past
- * withdrawals. GetTJInfo and AddWithdrawal wrap everything in try and return a partly filled or
- * default object on failure. The two user lists and the withdrawal history post and parse outside
+ * withdrawals. GetTJInfo and AddWithdrawal wrap everything in try; on failure GetTJInfo returns a
+ * partly filled object and AddWithdrawal Code -1 with the error text. The two user lists and the
+ * withdrawal history post and parse outside
  * their try, so network and JSON errors reach the caller, while field errors only cut the list
  * short. GetTJList and GetTJTopList return null, not an empty list, when the reply's Code is below
  * 1, so callers must check for null.
@@ -154,8 +155,7 @@ namespace LinkArtifact.Dal.API
         /// <returns></returns>
         public static ReturnData AddWithdrawal()
         {
-            // On any failure rd is returned as newly constructed, so its Code and Msg are whatever
-            // ReturnData starts with, not an error code.
+            // On any failure rd carries Code -1 and the error text as Msg.
             ReturnData rd = new ReturnData();
             try
             {
@@ -169,9 +169,10 @@ namespace LinkArtifact.Dal.API
                 rd.Code = Convert.ToInt32(dic["Code"]);
                 rd.Msg = dic["Msg"].ToString();
             }
-            catch
+            catch (Exception ex)
             {
-
+                rd.Code = -1;
+                rd.Msg = ex.Message.ToString();
             }
             return rd;
         }

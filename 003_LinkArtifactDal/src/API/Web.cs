@@ -62,7 +62,7 @@ namespace LinkArtifact.Dal.API
         private static List<WebInfo> AllWebID = new List<WebInfo>();
         /// <summary>
         /// When true, the next GetAllWebID call goes to the server, and a fetch that reads a Code
-        /// of 1 or more sets it back to false. It is public so other code can set it to true to
+        /// of 1 or more and every row sets it back to false. It is public so other code can set it to true to
         /// force that reload.
         /// </summary>
         public static bool AllWebIDF5 = true;
@@ -404,10 +404,9 @@ namespace LinkArtifact.Dal.API
         /// <summary>
         /// Returns the user's sites with only ID, Name, Url and IsPause filled. It reads from the
         /// cache when AllWebIDF5 is false and from Hall_GetAllWebIDAll otherwise. A Code below 1
-        /// returns null and leaves the flag true, so the next call asks the server again. A row
-        /// that fails to parse ends the loop, but the rows read so far are still cached and the
-        /// flag is cleared. Errors in the post or in parsing the reply happen outside the try and
-        /// reach the caller.
+        /// returns null and leaves the flag true, so the next call asks the server again; so do a
+        /// reply without a numeric Code and a row that fails to parse. Errors in the post or in
+        /// parsing the reply happen outside the try and reach the caller.
         /// </summary>
         public static List<WebInfo> GetAllWebID()
         {
@@ -439,9 +438,8 @@ namespace LinkArtifact.Dal.API
                     r.Add(m);
                 }
             }
-            catch { }
-            // The flag is cleared only once a Code of 1 or more has been read, even when the loop
-            // stopped early.
+            catch { return null; }
+            // The flag is cleared only once a Code of 1 or more and every row have been read.
             AllWebIDF5 = false;
             AllWebID =r;
             // The cached instance itself is returned, not a copy, so a caller that changes the

@@ -39,20 +39,25 @@ namespace LinkArtifact.Dal.Tools
                 WebDownload wc = new WebDownload();
                 wc.Encoding = Encoding.UTF8;
                  Data="";
-                // Retries until a download succeeds, with no attempt cap or pause, so the call
-                // blocks for as long as the page cannot be fetched.
+                // Up to four attempts: after the fourth failed download Data stays empty and the
+                // method reports 0, as for a URL that is not found.
+                int count = 0;
                 while (true)
                 {
                     try
                     {
                         // Only this single results page is searched, so a site placed after its
                         // last block is reported as 0.
-                        Data = wc.DownloadString("http://www.baidu.com/s?rn=50&word=" + Key);
+                        Data = wc.DownloadString("http://www.baidu.com/s?rn=50&word=" + HttpUtility.UrlEncode(Key, Encoding.UTF8));
                         break; 
                     }
                     catch
                     {
-
+                        count++;
+                        if (count > 3)
+                        {
+                            break;
+                        }
                     }
                 }
 
@@ -99,18 +104,23 @@ namespace LinkArtifact.Dal.Tools
                 WebDownload wc = new WebDownload();
                 wc.Encoding = Encoding.UTF8;
                  Data="";
-                // Uses the same unbounded retry as GetKeyTop, against the mobile site.
+                // Uses the same four attempts as GetKeyTop, against the mobile site.
+                int count = 0;
                 while (true)
                 {
                     try
                     {
-                        Data = wc.DownloadString("http://wap.baidu.com/s?word=" + Key);
+                        Data = wc.DownloadString("http://wap.baidu.com/s?word=" + HttpUtility.UrlEncode(Key, Encoding.UTF8));
                         break;
 
                     }
                     catch
                     {
-
+                        count++;
+                        if (count > 3)
+                        {
+                            break;
+                        }
                     }
                 }
 
@@ -155,17 +165,22 @@ namespace LinkArtifact.Dal.Tools
                 WebDownload wc = new WebDownload();
                 wc.Encoding = Encoding.UTF8;
                  Data="";
+                int count = 0;
                 while (true)
                 {
                     try
                     {
-                        Data = wc.DownloadString("http://www.sogou.com/web?num=100&query=" + Key);
+                        Data = wc.DownloadString("http://www.sogou.com/web?num=100&query=" + HttpUtility.UrlEncode(Key, Encoding.UTF8));
                         break;
 
                     }
                     catch
                     {
-
+                        count++;
+                        if (count > 3)
+                        {
+                            break;
+                        }
                     }
                 }
 
@@ -215,7 +230,8 @@ namespace LinkArtifact.Dal.Tools
                 string Data = "";
 
                 // Unlike the other rank methods, this one creates a fresh WebDownload on each
-                // attempt. The loop still retries without limit.
+                // attempt. It makes the same four attempts.
+                int count = 0;
                 while (true)
                 {
                     try
@@ -223,13 +239,17 @@ namespace LinkArtifact.Dal.Tools
 
                         WebDownload wc = new WebDownload();
                         wc.Encoding = Encoding.UTF8;
-                        Data = wc.DownloadString("http://www.so.com/s?sx_mode=2&q=" + Key);
+                        Data = wc.DownloadString("http://www.so.com/s?sx_mode=2&q=" + HttpUtility.UrlEncode(Key, Encoding.UTF8));
                         break;
 
                     }
                     catch
                     {
-
+                        count++;
+                        if (count > 3)
+                        {
+                            break;
+                        }
                     }
                 }
 

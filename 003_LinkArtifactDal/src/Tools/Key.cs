@@ -38,7 +38,7 @@ namespace LinkArtifact.Dal.Tools
 
                     System.Net.WebClient wc = new WebDownload();
                     wc.Encoding = Encoding.UTF8;
-                    string html = NewC.GetString(wc.DownloadString("http://index.haosou.com/index.php?a=overviewJson&q=" + Key + "&area=%E5%85%A8%E5%9B%BD"), "\"week_index\":", ",", false, 0);
+                    string html = NewC.GetString(wc.DownloadString("http://index.haosou.com/index.php?a=overviewJson&q=" + HttpUtility.UrlEncode(Key, Encoding.UTF8) + "&area=%E5%85%A8%E5%9B%BD"), "\"week_index\":", ",", false, 0);
                     int Number = 0;
                     // Text that is not an integer leaves Number at 0, which is returned without a
                     // retry, unlike a failed download.
@@ -142,9 +142,9 @@ namespace LinkArtifact.Dal.Tools
 
             string URL_BaiDu =  "http://www.baidu.com/s?wd=" + HttpUtility.UrlEncode(URL, Encoding.UTF8);
             Site = 0;
-            // The loop exits only through a return. A redirect or any exception runs it again,
-            // with no attempt limit.
-            while (true)
+            // A redirect or any exception runs the loop again, up to four passes in all; after
+            // the fourth the method returns -1, as for no figure.
+            for (int count = 0; count < 4; count++)
             {
                 try
                 {
@@ -153,11 +153,11 @@ namespace LinkArtifact.Dal.Tools
                     NewC.GET_HTTP(URL_BaiDu, "", "", "", false, new CookieContainer(), true, out HTML);
 
                     // A page under 1000 characters that carries a meta refresh is treated as a
-                    // redirect. Its url= target, taken from the lowercased page, becomes the next
-                    // request.
+                    // redirect. Its url= target, found without regard to case and taken as the page
+                    // writes it, becomes the next request.
                     if (HTML.ToLower().Contains("<meta http-equiv=\"refresh\"") && HTML.Length < 1000)
                     {
-                        URL_BaiDu = NewC.GetString(HTML.ToLower(), "url=", "\"", false, 0);
+                        URL_BaiDu = NewC.GetString(HTML, "url=", "\"", true, 0);
                         continue;
                     }
                     string page = HTML;
@@ -218,7 +218,7 @@ namespace LinkArtifact.Dal.Tools
 
 
                     // Empty text gives -1. A value that Convert.ToInt32 rejects throws and
-                    // restarts the loop.
+                    // starts the next pass.
                     return HTML == string.Empty ? -1 : Convert.ToInt32(HTML);
                 }
                 catch (Exception)
@@ -229,6 +229,7 @@ namespace LinkArtifact.Dal.Tools
 
 
           
+            return -1;
         }
 
 
@@ -245,7 +246,7 @@ namespace LinkArtifact.Dal.Tools
        
          
                 string html;
-                NewC.GET_HTTP("http://www.haosou.com/s?ie=utf-8&shb=1&src=360sou_home&q=" + URL, "http://www.haosou.com/", "", "", false, new CookieContainer(), false, out html);
+                NewC.GET_HTTP("http://www.haosou.com/s?ie=utf-8&shb=1&src=360sou_home&q=" + HttpUtility.UrlEncode(URL, Encoding.UTF8), "http://www.haosou.com/", "", "", false, new CookieContainer(), false, out html);
 
 
 

@@ -548,6 +548,12 @@ namespace LinkArtifact.UserInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void GoToPage(object sender, EventArgs e)
 		{
+			// A click while a load is running changes no page, since Thread_GetList would skip
+			// that load.
+			if (IsRun)
+			{
+				return;
+			}
 			if (((Control)sender).Name.StartsWith("第"))
 			{
 				// A button named "第3" selects page 3. A suffix that is not a number throws, and
@@ -590,8 +596,8 @@ namespace LinkArtifact.UserInfo
 							newp = Int32.Parse(Pan_One.Controls["控件面板"].Controls["页面"].Text);
 						}
 						// Input that is not a number goes to the catch below and changes nothing.
-						// A page above MaxPage only shows a message.
-						if (newp > MaxPage)
+						// A page above MaxPage or below 1 only shows a message.
+						if (newp > MaxPage || newp < 1)
 						{
 							MessMsg.Go("页面", "您所输入页面不存在", "页面", false);
 							break;
@@ -674,6 +680,7 @@ namespace LinkArtifact.UserInfo
 					rrr.Text = i.WebID.ToString();
 					list.SubItems.Add(rrr);
 					ListAdd(listViewNF1, list);
+					aa = !aa;
 				}
 				ShowPage(PageList);
 			}
@@ -761,14 +768,18 @@ namespace LinkArtifact.UserInfo
 				case 4:
 					try
 					{
-						// Takes the WebID from sub-item 5 of the selected row, not the row under
-						// the cursor. If no row is selected, the index throws and the delete is
-						// skipped.
-						BlackUser.Del(Convert.ToInt32(listViewNF1.SelectedItems[0].SubItems[5].Text));
+						// Takes the WebID from sub-item 5 of the row under the cursor. A refused or
+						// failed delete shows the reply's message or the error.
+						LinkArtifact.Dal.ReturnData rd = BlackUser.Del(Convert.ToInt32(item.SubItems[5].Text));
+						if (rd.Code < 1)
+						{
+							MessMsg.Go("删除", rd.Msg, "删除", true);
+						}
 						new Thread(Thread_GetList).Start();
 					}
-					catch
+					catch (Exception ex)
 					{
+						MessMsg.Go("删除", ex.Message, "删除", true);
 					}
 					break;
 			}

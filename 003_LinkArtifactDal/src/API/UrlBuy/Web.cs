@@ -389,7 +389,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
         }
 
         //更新外站状态
-        public static void SetStatus_Lost(int ID)
+        public static ReturnData SetStatus_Lost(int ID)
         {
             ReturnData rData = new ReturnData();
             int UTC = NewC.ConvertDateTimeInt(DateTime.Now.AddMinutes(5));
@@ -411,6 +411,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
                 rData.Code = -1;
                 rData.Msg = ex.Message.ToString();
             }
+            return rData;
         }
     }
 }
