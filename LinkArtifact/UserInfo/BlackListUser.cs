@@ -459,10 +459,10 @@ namespace LinkArtifact.UserInfo
 				int yy = -5;
 				// Case 0 clears the panel and places the totals label; case 1 places and wires the
 				// pager panel. Later entries match no case.
-				int cc = 0;
+				int index = 0;
 				foreach (Control page in PageList)
 				{
-					switch (cc)
+					switch (index)
 					{
 						case 0:
 							if (IsOne)
@@ -513,8 +513,8 @@ namespace LinkArtifact.UserInfo
 									// a later load.
 									pp.Click -= GoToPage;
 									pp.Click += GoToPage;
-									((CommandButton)(object)pp).ClickHandler -= GoToPage;
-									((CommandButton)(object)pp).ClickHandler += GoToPage;
+									((CommandButton)pp).ClickHandler -= GoToPage;
+									((CommandButton)pp).ClickHandler += GoToPage;
 								}
 								else
 								{
@@ -524,7 +524,7 @@ namespace LinkArtifact.UserInfo
 							}
 							break;
 					}
-					cc++;
+					index++;
 				}
 				if (IsOne)
 				{
@@ -642,45 +642,44 @@ namespace LinkArtifact.UserInfo
 				// swallowed, and the reset below still runs.
 				IList<BlackInfo> BlackList = BlackUser.Get(NowPage, out PageList);
 				ListClear(listViewNF1);
-				bool aa = true;
-				foreach (BlackInfo i in BlackList)
+				bool plainRow = true;
+				foreach (BlackInfo info in BlackList)
 				{
-					ListViewItem list = new ListViewItem();
+					ListViewItem row = new ListViewItem();
 					// This must be false, or the per-sub-item colours set below are ignored.
-					list.UseItemStyleForSubItems = false;
-					list.Text = i.ID.ToString();
-					Color bka;
-					bka = default(Color);
-					if (!aa)
+					row.UseItemStyleForSubItems = false;
+					row.Text = info.ID.ToString();
+					Color backColor = default(Color);
+					if (!plainRow)
 					{
-						bka = Color.FromArgb(245, 245, 245);
+						backColor = Color.FromArgb(245, 245, 245);
 					}
 					// Sub-item order is fixed: 0 ID (its column is 0 wide), 1 title, 2 URL, 3
 					// time, 4 delete link, 5 WebID. Sub-item 5 has no column, so it is kept only
 					// for deletion.
-					ListViewItem.ListViewSubItem rrr = new ListViewItem.ListViewSubItem();
-					rrr.BackColor = bka;
-					rrr.Text = i.WebName;
-					list.SubItems.Add(rrr);
-					rrr = new ListViewItem.ListViewSubItem();
-					rrr.BackColor = bka;
-					rrr.Text = i.WebUrl;
-					list.SubItems.Add(rrr);
-					rrr = new ListViewItem.ListViewSubItem();
-					rrr.BackColor = bka;
-					rrr.Text = NewC.GetTime(i.Time.ToString()).ToString("yyyy-MM-dd HH:mm");
-					list.SubItems.Add(rrr);
-					rrr = new ListViewItem.ListViewSubItem();
-					rrr.BackColor = bka;
-					rrr.ForeColor = Color.FromArgb(34, 142, 227);
-					rrr.Text = "删除";
-					list.SubItems.Add(rrr);
-					rrr = new ListViewItem.ListViewSubItem();
-					rrr.BackColor = bka;
-					rrr.Text = i.WebID.ToString();
-					list.SubItems.Add(rrr);
-					ListAdd(listViewNF1, list);
-					aa = !aa;
+					ListViewItem.ListViewSubItem subItem = new ListViewItem.ListViewSubItem();
+					subItem.BackColor = backColor;
+					subItem.Text = info.WebName;
+					row.SubItems.Add(subItem);
+					subItem = new ListViewItem.ListViewSubItem();
+					subItem.BackColor = backColor;
+					subItem.Text = info.WebUrl;
+					row.SubItems.Add(subItem);
+					subItem = new ListViewItem.ListViewSubItem();
+					subItem.BackColor = backColor;
+					subItem.Text = NewC.GetTime(info.Time.ToString()).ToString("yyyy-MM-dd HH:mm");
+					row.SubItems.Add(subItem);
+					subItem = new ListViewItem.ListViewSubItem();
+					subItem.BackColor = backColor;
+					subItem.ForeColor = Color.FromArgb(34, 142, 227);
+					subItem.Text = "删除";
+					row.SubItems.Add(subItem);
+					subItem = new ListViewItem.ListViewSubItem();
+					subItem.BackColor = backColor;
+					subItem.Text = info.WebID.ToString();
+					row.SubItems.Add(subItem);
+					ListAdd(listViewNF1, row);
+					plainRow = !plainRow;
 				}
 				ShowPage(PageList);
 			}
@@ -704,9 +703,9 @@ namespace LinkArtifact.UserInfo
 				// When the pointer is over no row, item is null. The exception falls to the outer
 				// catch, which restores the default cursor.
 				ListViewItem item = listViewNF1.GetItemAt(e.X, e.Y);
-				ListViewItem.ListViewSubItem hhhon = item.GetSubItemAt(e.X, e.Y);
-				int fth = item.SubItems.IndexOf(hhhon);
-				switch (fth)
+				ListViewItem.ListViewSubItem subItem = item.GetSubItemAt(e.X, e.Y);
+				int column = item.SubItems.IndexOf(subItem);
+				switch (column)
 				{
 					// Index 4 is the delete link, so the hand cursor shows only over that cell.
 					case 4:
@@ -761,9 +760,9 @@ namespace LinkArtifact.UserInfo
 			{
 				return;
 			}
-			ListViewItem.ListViewSubItem hhhon = item.GetSubItemAt(e.X, e.Y);
-			int fth = item.SubItems.IndexOf(hhhon);
-			switch (fth)
+			ListViewItem.ListViewSubItem subItem = item.GetSubItemAt(e.X, e.Y);
+			int column = item.SubItems.IndexOf(subItem);
+			switch (column)
 			{
 				case 4:
 					try
