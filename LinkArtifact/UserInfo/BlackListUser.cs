@@ -9,7 +9,6 @@ using LinkArtifact.Model;
 using LinkArtifact.Cs;
 using Product.Controls;
 using LinkArtifact.Dal.API;
-using System.Runtime.CompilerServices;
 
 namespace LinkArtifact.UserInfo
 {
@@ -58,7 +57,6 @@ namespace LinkArtifact.UserInfo
 
 		private Label tz;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void NotiShow(NotifyIcon form, string title, string text, string ico)
 		{
 			try
@@ -73,7 +71,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _Noti(NotifyIcon form, string title, string text, string ico)
 		{
             form.BalloonTipTitle = title;
@@ -98,7 +95,6 @@ namespace LinkArtifact.UserInfo
             form.ShowBalloonTip(1000);
         }
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetVisibleAsync(Control form, bool vi)
 		{
 			try
@@ -110,13 +106,11 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ApplyVisible(Control form, bool vi)
 		{
 			form.Visible = vi;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetEnabledAsync(Control form, bool vi)
 		{
 			try
@@ -128,13 +122,11 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ApplyEnabled(Control form, bool vi)
 		{
 			form.Enabled = vi;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void cText(Control form, string vi)
 		{
 			try
@@ -146,13 +138,11 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _Text(Control form, string vi)
 		{
 			form.Text = vi;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void cColor(Control form, Color vi)
 		{
 			try
@@ -164,13 +154,11 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _Color(Control form, Color vi)
 		{
 			form.ForeColor = vi;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void cChecked(CheckBox form, bool vi)
 		{
 			try
@@ -182,13 +170,11 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _Checked(CheckBox form, bool vi)
 		{
 			form.Checked = vi;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Size(Control form, int x, int y)
 		{
 			try
@@ -200,13 +186,11 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _Size(Control form, int x, int y)
 		{
 			form.Size = new Size(x, y);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ListAdd(ListView form, ListViewItem vi)
 		{
 			try
@@ -218,7 +202,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _ListAdd(ListView form, ListViewItem vi)
 		{
 			try
@@ -230,7 +213,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ListUp(ListView form, string vi)
 		{
 			try
@@ -242,7 +224,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _ListUp(ListView form, string vi)
 		{
 			try
@@ -257,7 +238,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ListDel(ListView form, int vi)
 		{
 			try
@@ -269,7 +249,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _ListDel(ListView form, int vi)
 		{
 			try
@@ -281,7 +260,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ListClear(ListView form)
 		{
 			try
@@ -293,13 +271,11 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _ListClear(ListView form)
 		{
 			form.Items.Clear();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ListUpLast(ListView form, int i, int ii, string vi)
 		{
 			try
@@ -311,7 +287,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _ListUpLast(ListView form, int i, int ii, string vi)
 		{
 			try
@@ -337,7 +312,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ComClear(ComboBox form)
 		{
 			try
@@ -349,13 +323,11 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _ComClear(ComboBox form)
 		{
 			form.Items.Clear();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ComAdd(ComboBox form, string str)
 		{
 			try
@@ -367,13 +339,11 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _ComAdd(ComboBox form, string str)
 		{
 			form.Items.Add(str);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ProSet(ProgressBar form, int str)
 		{
 			try
@@ -385,7 +355,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _ProSet(ProgressBar form, int str)
 		{
 			try
@@ -397,7 +366,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Debug(string vi)
 		{
 			try
@@ -409,12 +377,10 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void _Debug(string vi)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public BlackListUser()
 		{
 			NowPage = 1;
@@ -429,7 +395,6 @@ namespace LinkArtifact.UserInfo
 			InitializeComponent();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ShowPage(List<Control> PageList)
 		{
 			try
@@ -441,7 +406,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void _ShowPage(List<Control> PageList)
 		{
 			try
@@ -545,7 +509,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void GoToPage(object sender, EventArgs e)
 		{
 			// A click while a load is running changes no page, since Thread_GetList would skip
@@ -613,7 +576,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void BlackList_Load(object sender, EventArgs e)
 		{
 			// Loading starts on a separate thread so the window can show while the query runs.
@@ -624,7 +586,6 @@ namespace LinkArtifact.UserInfo
 		/// Runs on a worker thread. Every UI change goes through BeginInvoke, so the list clear,
 		/// row adds and pager rebuild run on the UI thread in the order they were queued.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Thread_GetList()
 		{
 			cText(tz, "正在加载...");
@@ -690,12 +651,10 @@ namespace LinkArtifact.UserInfo
 			cText(tz, "");
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void groupBox1_Enter(object sender, EventArgs e)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void listViewNF1_MouseMove(object sender, MouseEventArgs e)
 		{
 			try
@@ -740,7 +699,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void listViewNF1_MouseLeave(object sender, EventArgs e)
 		{
 			try
@@ -752,7 +710,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void listViewNF1_MouseClick(object sender, MouseEventArgs e)
 		{
 			ListViewItem item = listViewNF1.GetItemAt(e.X, e.Y);
@@ -784,7 +741,6 @@ namespace LinkArtifact.UserInfo
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
 			if ((disposing && components != null))
@@ -794,7 +750,6 @@ namespace LinkArtifact.UserInfo
 			base.Dispose(disposing);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
 			groupBox1 = new GroupBox();

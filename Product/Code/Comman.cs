@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using System.IO.Compression;
 using Microsoft.Win32;
-using System.Runtime.CompilerServices;
 
 namespace Product.Code
 {
@@ -14,7 +13,6 @@ namespace Product.Code
     /// </summary>
     public class Comman
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Comman()
         {
         }

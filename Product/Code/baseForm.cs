@@ -11,7 +11,6 @@ using System.Security.Cryptography;
 using System.Web;
 using System.Diagnostics.Eventing.Reader;
 
-using System.Runtime.CompilerServices;
 using System.Diagnostics.Contracts;
 
 using Font = System.Drawing.Font;
@@ -39,10 +38,6 @@ namespace Product.Code
         "Unable to connect to QuickBooks.\r\nPlease check protocol must be IPC or Http",
         ""};
 
-        /// <summary>
-        /// NoInlining keeps this constructor as its own stack frame.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public baseForm()
         {
         }

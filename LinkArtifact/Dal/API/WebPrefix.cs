@@ -5,7 +5,6 @@ namespace LinkArtifact.Dal.API
 {
     public static class WebPrefix
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string Get_Prefix(string url)
         {
             // The expiry is set five minutes ahead of now.
