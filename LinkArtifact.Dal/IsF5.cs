@@ -22,33 +22,33 @@ namespace LinkArtifact.Dal
 
             //获取客户端所有文件
             DirectoryInfo root = new DirectoryInfo(System.Windows.Forms.Application.StartupPath);
-            FileInfo[] AllFiles1 = root.GetFiles();  
+            FileInfo[] AllFiles = root.GetFiles();  
             //读取远程的文件
             NewC.GET_HTTP(AppConfig.Host + "/ClientAPI/UpFiles/Get", "", "", "", false, new CookieContainer(), false, out Res);
 
             try
             {
                 //Get转换成字典（新的字典）
-                Dictionary<string, object> ResD = (Dictionary<string, object>)new JsonToDictionary().ToDictionary(Res);
-                List<Dictionary<string, object>> GetList1 = (List<Dictionary<string, object>>)ResD["List"];
-                foreach(Dictionary<string, object> ResDtemp in GetList1)
+                Dictionary<string, object> ResD = new JsonToDictionary().ToDictionary(Res);
+                List<Dictionary<string, object>> RemoteList = (List<Dictionary<string, object>>)ResD["List"];
+                foreach(Dictionary<string, object> RemoteFile in RemoteList)
                 {
 
                     try
                     {
-                        File.Exists(System.Windows.Forms.Application.StartupPath + "\\" + ResDtemp["Name"]);
+                        File.Exists(System.Windows.Forms.Application.StartupPath + "\\" + RemoteFile["Name"]);
                     }
                     catch{}
-                    foreach(FileInfo AllFiles1temp in AllFiles1)
+                    foreach(FileInfo LocalFile in AllFiles)
                     {
-                        if(AllFiles1temp.Name.ToLower().EndsWith(".exe") || AllFiles1temp.Name.ToLower().EndsWith(".dll"))
+                        if(LocalFile.Name.ToLower().EndsWith(".exe") || LocalFile.Name.ToLower().EndsWith(".dll"))
                         {
-                            if(ResDtemp["Name"].ToString().ToLower() == AllFiles1temp.Name.ToLower())
+                            if(RemoteFile["Name"].ToString().ToLower() == LocalFile.Name.ToLower())
                             {
-                                OldStr = NewC.Get_Version(AllFiles1temp.FullName).Replace(".", "");
+                                OldStr = NewC.Get_Version(LocalFile.FullName).Replace(".", "");
                                 try
                                 {
-                                    if (Convert.ToInt32(OldStr) < Convert.ToInt32(ResDtemp["Ver"]))
+                                    if (Convert.ToInt32(OldStr) < Convert.ToInt32(RemoteFile["Ver"]))
                                     {
                                         return true;
                                     }

@@ -10,11 +10,10 @@ namespace LinkArtifact.Dal
     {
         public static bool Go(string Sort)
         {
-            ConfigInfo cf1 = new ConfigInfo();
-            cf1 = ClientConfig.LoadConfig();
-            if (cf1.Info.ContainsKey(Sort))
+            ConfigInfo config = ClientConfig.LoadConfig();
+            if (config.Info.ContainsKey(Sort))
             {
-                if(cf1.Info[Sort] == "False")
+                if(config.Info[Sort] == "False")
                 {
                     return false;
                 }

@@ -40,9 +40,9 @@ namespace LinkArtifact.Dal
             {
                 // Runs the helper executable with a hidden window; the temporary file below is
                 // both its input and its output, and is deleted once read.
-                Process thread = new Process();
-                thread.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                thread.StartInfo.FileName = Application.StartupPath + "\\LinkArtifactSocket.exe";
+                Process process = new Process();
+                process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                process.StartInfo.FileName = Application.StartupPath + "\\LinkArtifactSocket.exe";
                 if (!Directory.Exists(Application.StartupPath + "\\Temp"))
                 {
                     Directory.CreateDirectory(Application.StartupPath + "\\Temp");
@@ -55,12 +55,12 @@ namespace LinkArtifact.Dal
                 File.WriteAllText(Temp_FileName, string.Format("Token[{0}],ID[{1}],Type[Record]", AppConfig.Token, WebID.ToString()), Encoding.UTF8);
                 // Spaces in the path become the marker <SKG>, so the path holds no spaces when
                 // handed over as the whole argument string.
-                thread.StartInfo.Arguments = Temp_FileName.Replace(" ", "<SKG>");
-                thread.Start();
+                process.StartInfo.Arguments = Temp_FileName.Replace(" ", "<SKG>");
+                process.Start();
                 // Blocks until the helper exits, because the reply is read from the same file
                 // afterwards.
-                thread.WaitForExit();
-                thread.Dispose();
+                process.WaitForExit();
+                process.Dispose();
                 rd.Code = 1;
                 rd.Msg = "OK";
                 // If the helper removed the file or never wrote one, nothing below runs and the
@@ -77,8 +77,7 @@ namespace LinkArtifact.Dal
                     // Code 1, "OK" with no checking done.
                     if (Max_Code_Int == -100)
                     {
-                        WebInfo wb = new WebInfo();
-                        wb = Web.Get(WebID);
+                        WebInfo wb = Web.Get(WebID);
 
                         #region 检测是否暂停
                         // Any non-zero IsPause skips the site with Code 1, so a paused site is

@@ -76,7 +76,7 @@ namespace LinkArtifact.Dal.API
                     {
                         PassInfo info = new PassInfo();
                         // 词条信息
-                        info.ID = int.Parse(Map["ID"].ToString()); ;//词条id，
+                        info.ID = int.Parse(Map["ID"].ToString());//词条id，
                         info.Key = (string)Map["Key"];//关键词
                         info.Url = (string)Map["Url"];//目标URL
 

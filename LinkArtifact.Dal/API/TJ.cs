@@ -95,14 +95,14 @@ namespace LinkArtifact.Dal.API
                 // returns the users parsed so far, with PageList already set.
                 foreach (Dictionary<string, object> Map in list)
                 {
-                    UserInfo Ff = new UserInfo();
-                    Ff.ID = int.Parse(Map["ID"].ToString());
-                    Ff.UserName = Map["UserName"].ToString();
-                    Ff.LastLoginTime = int.Parse(Map["LastLoginTime"].ToString());
-                    Ff.RegIP = Map["RegIP"].ToString();
-                    Ff.Status = int.Parse(Map["Status"].ToString());
-                    Ff.RegTime = int.Parse(Map["RegTime"].ToString());
-                    ur.Add(Ff);
+                    UserInfo user = new UserInfo();
+                    user.ID = int.Parse(Map["ID"].ToString());
+                    user.UserName = Map["UserName"].ToString();
+                    user.LastLoginTime = int.Parse(Map["LastLoginTime"].ToString());
+                    user.RegIP = Map["RegIP"].ToString();
+                    user.Status = int.Parse(Map["Status"].ToString());
+                    user.RegTime = int.Parse(Map["RegTime"].ToString());
+                    ur.Add(user);
                 }
             }
             catch
@@ -137,10 +137,10 @@ namespace LinkArtifact.Dal.API
                 {
                     // Only UserName and Status are filled; every other UserInfo member keeps its
                     // initial value.
-                    UserInfo Ff = new UserInfo();
-                    Ff.UserName = Map["UserName"].ToString();
-                    Ff.Status = int.Parse(Map["Status"].ToString());
-                    ur.Add(Ff);
+                    UserInfo user = new UserInfo();
+                    user.UserName = Map["UserName"].ToString();
+                    user.Status = int.Parse(Map["Status"].ToString());
+                    ur.Add(user);
                 }
             }
             catch

@@ -30,7 +30,6 @@ namespace LinkArtifact.Dal.API
         /// <returns>会员信息</returns>
         public static UserInfo Get()
         {
-            UserInfo Info = new UserInfo();
             int Time = NewC.ConvertDateTimeInt(DateTime.Now.AddMinutes(5));
             string Result;
             // The body comes from the GetUserInfoPostData format string, with the encoded token as
@@ -40,8 +39,7 @@ namespace LinkArtifact.Dal.API
             // plain characters.
             Result = HttpUtility.HtmlDecode(Result);
             // There is no try here, so request or format errors reach the caller.
-            Info = FormatUserInfo.Format(Result);
-            return Info;
+            return FormatUserInfo.Format(Result);
         }
 
 

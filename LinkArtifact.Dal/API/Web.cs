@@ -224,7 +224,7 @@ namespace LinkArtifact.Dal.API
                 // Parse, cast and index are chained in one expression. For a reply shaped like
                 // {"list":[{...},{...}]}, only the first row's dictionary is used and any further
                 // rows are ignored.
-                Dictionary<string, object> dic = ((List<Dictionary<string, object>>)((Dictionary<string, object>)new JsonToDictionary().ToDictionary(retHtml))["list"])[0];
+                Dictionary<string, object> dic = ((List<Dictionary<string, object>>)new JsonToDictionary().ToDictionary(retHtml)["list"])[0];
                 r.WebPrefix = dic["WebPrefix"].ToString();
                 r.A360BackLinks = int.Parse(dic["A360BackLinks"].ToString());
                 r.A360Record = int.Parse(dic["A360Record"].ToString());

@@ -76,8 +76,7 @@ namespace LinkArtifact.Dal.Tools
         /// <param name="number"></param>
         private void AddData(Double number)
         {
-            Byte[] data = new Byte[8];
-            data = BitConverter.GetBytes(number);
+            Byte[] data = BitConverter.GetBytes(number);
             // Writes the eight IEEE 754 bytes in reverse order, so 1.0 appears as 3F F0 00 00 00
             // 00 00 00.
             for (int i = 7; i > -1; i--)

@@ -79,16 +79,16 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_Task_Add, Common.AppConfig.UrlBuy_Task_Add, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // Parsing sits outside the try, so any exception thrown here leaves the method instead
             // of becoming Code -1.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
                 // Convert.ToInt32 accepts a JSON number or numeric text. A missing Code key throws
                 // KeyNotFoundException and non-numeric text throws FormatException, both caught
                 // below. A null Code value gives 0 rather than an error.
-                retu.Code = Convert.ToInt32(restult["Code"]);
+                retu.Code = Convert.ToInt32(result["Code"]);
                 // A missing Msg key, or a null Msg value whose ToString throws, also ends in the
                 // catch.
-                retu.Msg = restult["Msg"].ToString();
+                retu.Msg = result["Msg"].ToString();
             }
             catch(Exception er)
             {
@@ -178,11 +178,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             string returnstring = "";
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_Task_ApplyTask, Common.AppConfig.UrlBuy_Task_ApplyTask, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // As in Add, a parse failure here is not caught and propagates out of the method.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -218,11 +218,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             // Sent to the UrlBuy_Task_OkOrNo address; the reply handling below is the same as in
             // the other ReturnData methods.
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_Task_OkOrNo, Common.AppConfig.UrlBuy_Task_OkOrNo, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -251,19 +251,19 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_Task_GetWebUrlAndKey, Common.AppConfig.UrlBuy_Task_GetWebUrlAndKey, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // This method has no try, so a parse error or a missing List key throws to the caller
             // instead of returning an empty list.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             // The cast needs the parser to give a List<Dictionary<string, object>> for the JSON
             // array. Any other collection type fails with InvalidCastException.
-            foreach (Dictionary<string, object> dic in (List<Dictionary<string, object>>)restult["List"])
+            foreach (Dictionary<string, object> dic in (List<Dictionary<string, object>>)result["List"])
             {
-                LinkArtifact.Model.WebInfo ifo = new LinkArtifact.Model.WebInfo();
+                LinkArtifact.Model.WebInfo info = new LinkArtifact.Model.WebInfo();
                 // Url must be present and non-null. A missing key or a null value throws, and the
                 // sites built so far are discarded with the exception.
-                ifo.Url = dic["Url"].ToString();
+                info.Url = dic["Url"].ToString();
                 // A null Key becomes an empty string, so KeyList is never null for a site without
                 // keywords. A missing Key entry still throws KeyNotFoundException.
-                ifo.KeyList = dic["Key"] == null ? "" : dic["Key"].ToString();
-                list.Add(ifo);
+                info.KeyList = dic["Key"] == null ? "" : dic["Key"].ToString();
+                list.Add(info);
             }
             return list;
         }
@@ -290,11 +290,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_Task_RefuseTask, Common.AppConfig.UrlBuy_Task_RefuseTask, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // A well-formed reply lacking Code or Msg still returns, with Code -1 and the
             // exception text.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -323,11 +323,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_Task_RevocationApply, Common.AppConfig.UrlBuy_Task_RevocationApply, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // Same reply handling as RefuseTask; a ReturnData comes back unless parsing itself
             // throws.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -356,11 +356,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_Task_TaskPassLink, Common.AppConfig.UrlBuy_Task_TaskPassLink, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // The caller learns whether approval succeeded only from Code and Msg; nothing else is
             // read from the reply.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -389,11 +389,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             // Sent to UrlBuy_ResetDetect, and the reply is read into Code and Msg as in the other
             // calls.
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_ResetDetect, Common.AppConfig.UrlBuy_ResetDetect, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -427,11 +427,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_Task_Renewals, Common.AppConfig.UrlBuy_Task_Renewals, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // A reply that fails to parse propagates as an exception; a parsed reply without Code
             // or Msg gives Code -1.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -459,11 +459,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             string returnstring = "";
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_DelInfo, Common.AppConfig.UrlBuy_DelInfo, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // The method keeps no local record of the deletion; callers must rely on Code and Msg.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -492,11 +492,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_StopTask, Common.AppConfig.UrlBuy_StopTask, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // Reply handling matches the other calls: Code and Msg, or Code -1 with the exception
             // text.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -524,11 +524,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_StopTaskAsString, Common.AppConfig.UrlBuy_StopTaskAsString, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // Sent to UrlBuy_StopTaskAsString; parse failures propagate, key or value failures
             // give Code -1.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -555,11 +555,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             string returnstring = "";
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_Task_Pay, Common.AppConfig.UrlBuy_Task_Pay, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // The payment outcome reaches the caller only through Code and Msg.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -607,11 +607,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_Task_Edit, Common.AppConfig.UrlBuy_Task_Edit, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // From here on the handling matches Add: parse outside the try, read Code and Msg
             // inside it.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -638,11 +638,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             string returnstring = "";
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_SetUrge, Common.AppConfig.UrlBuy_SetUrge, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // The reply is read into Code and Msg as elsewhere; nothing else is returned.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -670,11 +670,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             string returnstring = "";
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_EndTask, Common.AppConfig.UrlBuy_EndTask, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // A parsed reply lacking Code or Msg comes back as Code -1 with the exception text.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -703,11 +703,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.UrlBuy_UrlBuy_F5, Common.AppConfig.UrlBuy_UrlBuy_F5, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // A failed refresh is reported only through Code and Msg, or through an exception if
             // parsing fails.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {
@@ -776,11 +776,11 @@ namespace LinkArtifact.Dal.API.UrlBuy
             Common.NewC.POST_SITE_DATA_Cookie(Common.AppConfig.BuyUrl_SetAutoRenewalsStatus, Common.AppConfig.BuyUrl_SetAutoRenewalsStatus, "", "", false, false, new CookieContainer(), Postdata, true, out returnstring, 30000);
             // Reply handling matches the other ReturnData methods, with Code -1 for a reply
             // missing Code or Msg.
-            Dictionary<string, object> restult = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
+            Dictionary<string, object> result = new LinkArtifact.Common.JsonToDictionary().ToDictionary(returnstring);
             try
             {
-                retu.Code = Convert.ToInt32(restult["Code"]);
-                retu.Msg = restult["Msg"].ToString();
+                retu.Code = Convert.ToInt32(result["Code"]);
+                retu.Msg = result["Msg"].ToString();
             }
             catch (Exception er)
             {

@@ -65,7 +65,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
             string postRet;
             // The endpoint URL is passed twice and a new CookieContainer is made each time, so no
             // cookies carry over between requests; the reply body comes back in postRet.
-            bool b = NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_GetSellList, AppConfig.UrlBuy_GetSellList, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
+            NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_GetSellList, AppConfig.UrlBuy_GetSellList, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
             // The parsed reply is expected to hold Count, whose text parses as an int, and List, a
             // list of dictionaries with one dictionary per row.
             Dictionary<string, object> ret = new JsonToDictionary().ToDictionary(postRet);
@@ -97,7 +97,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
                 w.LanMuIsTrue = Convert.ToInt32(item["LanMuIsTrue"]);
                 // Online and Time are converted as 32-bit ints and only then widened to long, so a
                 // number beyond int range makes Convert throw OverflowException.
-                w.Online = (long)Convert.ToInt32(item["Online"]);
+                w.Online = Convert.ToInt32(item["Online"]);
                 w.OnTime = Convert.ToInt32(item["OnTime"]);
                 w.GrayKey = Convert.ToInt32(item["GrayKey"]);
                 w.Name = item["Name"].ToString();
@@ -109,7 +109,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
                 w.OutLinks = Convert.ToInt32(item["OutLinks"]);
                 w.Price = Convert.ToInt32(item["Price"]);
                 w.WebID = Convert.ToInt32(item["WebID"]);
-                w.Time = (long)Convert.ToInt32(item["Time"]);
+                w.Time = Convert.ToInt32(item["Time"]);
                 w.Status = item["Status"].ToString();
                 retList.Add(w);
             }
@@ -130,7 +130,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
 
             string postRet;
             // Posts to the per-site listing endpoint, again with a fresh cookie container.
-            bool b = NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_GetByWebList, AppConfig.UrlBuy_GetByWebList, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
+            NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_GetByWebList, AppConfig.UrlBuy_GetByWebList, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
             Dictionary<string, object> ret = new JsonToDictionary().ToDictionary(postRet);
 
             try
@@ -163,7 +163,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
                 w.Number = Convert.ToInt32(item["Number"]);
                 w.PassNumber = Convert.ToInt32(item["PassNumber"]);
                 w.Month = Convert.ToInt32(item["Month"]);
-                w.Time = (long)Convert.ToInt32(item["Time"]);
+                w.Time = Convert.ToInt32(item["Time"]);
                 w.ID = Convert.ToInt32(item["ID"]);
                 w.Status = item["Status"].ToString();
                 w.SortList = item["SortList"].ToString();
@@ -182,10 +182,10 @@ namespace LinkArtifact.Dal.API.UrlBuy
             int UTC = NewC.ConvertDateTimeInt(DateTime.Now.AddMinutes(5));
             // WebID and Page are always sent as 0 here, so only Type selects which orders come
             // back and no paging controls are produced.
-            string postDataStr = String.Format("time={0}&token={1}&WebID={2}&Page={3}&Type={4}", UTC, EncryptData.En(AppConfig.Token, UTC), EncryptData.En((0).ToString(), UTC), EncryptData.En((0).ToString(), UTC), EncryptData.En(Type.ToString(), UTC));
+            string postDataStr = String.Format("time={0}&token={1}&WebID={2}&Page={3}&Type={4}", UTC, EncryptData.En(AppConfig.Token, UTC), EncryptData.En("0", UTC), EncryptData.En("0", UTC), EncryptData.En(Type.ToString(), UTC));
 
             string postRet;
-            bool b = NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_GetList, AppConfig.UrlBuy_GetList, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
+            NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_GetList, AppConfig.UrlBuy_GetList, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
             Console.WriteLine(AppConfig.UrlBuy_GetList);
             Console.WriteLine(postRet);
 
@@ -211,7 +211,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
                         w.TKID = Convert.ToInt32(item["TKID"]);
                         w.Price = Convert.ToInt32(item["Price"]);
                         w.Number = Convert.ToInt32(item["Number"]);
-                        w.Time = (long)Convert.ToInt32(item["Time"]);
+                        w.Time = Convert.ToInt32(item["Time"]);
                         w.Status = item["Status"].ToString();
                         w.Url = item["Url"].ToString();
                         w.ToUrl = item["ToUrl"].ToString();
@@ -237,8 +237,8 @@ namespace LinkArtifact.Dal.API.UrlBuy
                         w.Month = Convert.ToInt32(item["Month"]);
                         // Urge is read only for Type 2 rows; rows of other types keep the model's
                         // default.
-                        w.Urge = (long)Convert.ToInt32(item["Urge"]);
-                        w.Time = (long)Convert.ToInt32(item["Time"]);
+                        w.Urge = Convert.ToInt32(item["Urge"]);
+                        w.Time = Convert.ToInt32(item["Time"]);
                         w.Status = item["Status"].ToString();
                         w.Name = item["Name"].ToString();
                         w.Url = item["Url"].ToString();
@@ -262,7 +262,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
                         w.No = Convert.ToInt32(item["No"]);
                         w.Ok = Convert.ToInt32(item["Ok"]);
                         w.Price = Convert.ToInt32(item["Price"]);
-                        w.Time = (long)Convert.ToInt32(item["Time"]);
+                        w.Time = Convert.ToInt32(item["Time"]);
                         w.Url = item["Url"].ToString();
                         w.ToUrl = item["ToUrl"].ToString();
                         w.Status = item["Status"].ToString();
@@ -292,7 +292,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
 
 
             string postRet;
-            bool b = NewC.POST_SITE_DATA_Cookie(AppConfig.BuyUrl_Web_GetWebList, AppConfig.BuyUrl_Web_GetWebList, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
+            NewC.POST_SITE_DATA_Cookie(AppConfig.BuyUrl_Web_GetWebList, AppConfig.BuyUrl_Web_GetWebList, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
             Dictionary<string, object> ret = new JsonToDictionary().ToDictionary(postRet);
 
 
@@ -340,7 +340,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
             string postDataStr = string.Format("time={0}&token={1}&webid={2}&Price={3}&IsGrayKey={4}", UTC, EncryptData.En(AppConfig.Token, UTC), EncryptData.En(WebID.ToString(), UTC), EncryptData.En(Price.ToString(), UTC), EncryptData.En(IsGrayKey.ToString(), UTC));
 
             string postRet;
-            bool b = NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_SetUrlBuyPrice, AppConfig.UrlBuy_SetUrlBuyPrice, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
+            NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_SetUrlBuyPrice, AppConfig.UrlBuy_SetUrlBuyPrice, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
             Dictionary<string, object> ret = new JsonToDictionary().ToDictionary(postRet);
 
             // Any failure reading Code or Msg becomes Code -1 with the exception text as Msg, so
@@ -369,7 +369,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
             string postDataStr = string.Format("time={0}&token={1}&Price={2}&Memo={3}", UTC, EncryptData.En(AppConfig.Token, UTC), EncryptData.En(Price.ToString(), UTC), EncryptData.En(Memo, UTC));
 
             string postRet;
-            bool b = NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_Web_Withdraw, AppConfig.UrlBuy_Web_Withdraw, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
+            NewC.POST_SITE_DATA_Cookie(AppConfig.UrlBuy_Web_Withdraw, AppConfig.UrlBuy_Web_Withdraw, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
             Dictionary<string, object> ret = new JsonToDictionary().ToDictionary(postRet);
 
             // Same Code and Msg mapping as SetUrlBuyPrice, with -1 and the exception text on any
@@ -397,7 +397,7 @@ namespace LinkArtifact.Dal.API.UrlBuy
             string postDataStr = string.Format("time={0}&token={1}&ID={2}", UTC, EncryptData.En(AppConfig.Token, UTC), EncryptData.En(ID.ToString(), UTC));
 
             string postRet;
-            bool b = NewC.POST_SITE_DATA_Cookie(AppConfig.BuyUrl_SetStatus_Lost, AppConfig.BuyUrl_SetStatus_Lost, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
+            NewC.POST_SITE_DATA_Cookie(AppConfig.BuyUrl_SetStatus_Lost, AppConfig.BuyUrl_SetStatus_Lost, "", "", false, false, new System.Net.CookieContainer(), postDataStr, true, out postRet, 30000);
             Dictionary<string, object> ret = new JsonToDictionary().ToDictionary(postRet);
 
             // Code and Msg fall back to -1 and the exception text, as in the other update calls.
