@@ -175,7 +175,7 @@ namespace LinkArtifact.UserInfo
 			form.Checked = vi;
 		}
 
-		public void Size(Control form, int x, int y)
+		public void cSize(Control form, int x, int y)
 		{
 			try
 			{
