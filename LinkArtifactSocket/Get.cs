@@ -28,8 +28,8 @@ namespace LinkArtifactSocket
                 int time = NewC.ConvertDateTimeInt(DateTime.Now.AddMinutes(5));
                 // Page, token and web ID are each encrypted with the same time value that is sent
                 // in plain text beside them.
-                string postdate = string.Format("time={0}&page={1}&token={2}&webid={3}", time, EncryptData.En("1", time), EncryptData.En(AppConfig.Token, time), EncryptData.En(WebID.ToString(), time));
-                NewC.POST_SITE_DATA_Cookie(AppConfig.Web_GetListUrl, AppConfig.Web_GetListUrl, "", "", false, false, new CookieContainer(), postdate, false, out html);
+                string postdata = string.Format("time={0}&page={1}&token={2}&webid={3}", time, EncryptData.En("1", time), EncryptData.En(AppConfig.Token, time), EncryptData.En(WebID.ToString(), time));
+                NewC.POST_SITE_DATA_Cookie(AppConfig.Web_GetListUrl, AppConfig.Web_GetListUrl, "", "", false, false, new CookieContainer(), postdata, false, out html);
                 Dictionary<string, object> dt = new JsonToDictionary().ToDictionary(html);
                 // Only the first entry of "list" is used; an empty list throws here and leaves
                 // every field at its default.
